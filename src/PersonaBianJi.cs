@@ -1,0 +1,71 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PersonaBianJi : MonoBehaviour {
+
+    public Text name;
+    public Text height;
+    public Text weight;
+    public Text age;
+    public Text short_desc;
+
+
+    void Start()
+    {
+
+
+    }
+
+    public void BingData()
+    {
+        StartCoroutine(StartBingData());
+    }
+
+    public void UpdateData(string height,string weight,string short_desc)
+    {
+        StartCoroutine(UpdateBingData(height, weight, short_desc));
+    }
+
+    IEnumerator StartBingData()
+    {
+        string sql = string.Format("SELECT * FROM customer where id=" + PlayerPrefs.GetString("id"));
+        string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.name, cols.height, cols.weight, cols.age, cols.short_desc);
+        IEnumerator xx2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
+        yield return StartCoroutine(xx2);
+        ArrayList bianji = MysqlData.SelectTable;
+        if (bianji.Count > 0)
+        {
+            name.text = bianji[0].ToString().Split('|')[0];
+            height.text = bianji[0].ToString().Split('|')[1];
+            weight.text = bianji[0].ToString().Split('|')[2];
+            short_desc.text = bianji[0].ToString().Split('|')[4];
+        }
+        StopCoroutine(StartBingData());
+    }
+
+    IEnumerator UpdateBingData(string height, string weight, string short_desc)
+    {
+        string sql = string.Format("UPDATE customer set height='{0}',weight='{1}',short_desc='{2}' where id=" + PlayerPrefs.GetString("id"),EscapeSql(height),EscapeSql(weight),EscapeSql(short_desc));
+        string _cols = string.Format("{0}~{1}~{2}", cols.height, cols.weight, cols.short_desc);
+        IEnumerator xx2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
+        yield return StartCoroutine(xx2);
+
+        StopCoroutine(StartBingData());
+    }
+
+    private static string EscapeSql(string value)
+    {
+        if (value == null)
+        {
+            return value;
+        }
+        return value.Replace("\\", "\\\\").Replace("'", "''");
+    }
+
+    private enum cols : int
+    {
+        name = 0, height = 1, weight = 2, age = 3, short_desc = 4
+    }
+}

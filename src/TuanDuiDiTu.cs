@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+
+public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+
+    public GameObject Item;
+
+    public GameObject thisCanvas;
+    public Canvas tools;
+
+    private Vector2 DownDelta;
+    private Vector2 UpDelta;
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        DownDelta = eventData.delta;
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        UpDelta = eventData.delta;
+
+        Vector2 absdistance = DownDelta - UpDelta;
+        Debug.Log(eventData.pointerEnter);
+        if (eventData.pointerEnter.name.Contains("DiTu"))
+        {
+            string aa = eventData.pointerEnter.name.Split('_')[0].ToString();
+            string id = eventData.pointerEnter.name.Split('_')[1].ToString();
+            setMap(id);
+        }
+        else
+        {
+            for (int i = 0; i < eventData.pointerEnter.transform.childCount; i++)
+            {
+                string name1 = eventData.pointerEnter.transform.GetChild(i).name;
+                string str = name1.Split('_')[0].ToString();
+                string id = name1.Split('_')[1].ToString();
+                if (absdistance.Equals(Vector2.zero) && str == "DiTu")
+                {
+                    setMap(id);
+                }
+            }
+        }
+    }
+
+    private void setMap(string id)
+    {
+        int s = 1;
+        for (int i = 0; i < Item.transform.childCount; i++)
+        {
+            if (Item.transform.GetChild(i).name.Equals("LeXingTeam_Pic_" + s))
+            {
+                Item.transform.GetChild(i).gameObject.SetActive(false);
+                s++;
+            }
+        }
+        Item.transform.Find("LeXingTeam_Pic_" + id).gameObject.SetActive(true);
+        thisCanvas.SetActive(false);
+        Item.SetActive(true);
+        tools.enabled = false;
+        GameObject.Find("PaiMing").GetComponent<TuanDuiPaiMing>().BingData(id);
+    }
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void dfGestureEventHandler<T>( T gesture )
+	where T : dfGestureBase; 
