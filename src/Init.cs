@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// 服务时间
+/// </summary>
+public class Init
+{
+    public static DateTime ServiceTiem = DateTime.Now;
+}
