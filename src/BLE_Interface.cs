@@ -331,14 +331,6 @@ public class BLE_Interface : MonoBehaviour
                 {
                     TwoKTime = DateTime.Parse(HistoryData[(kkk) + 1].ToString().Split('|')[0]);
                 }
-                else
-                {
-                    if (oneDay)
-                    {
-                        newData.Add(idstring);
-                    }
-                    break;
-                }
                 if (OneKTime.ToShortDateString().Equals(TwoKTime.ToShortDateString()))
                 {
                     stepCount +=int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
@@ -348,15 +340,16 @@ public class BLE_Interface : MonoBehaviour
                     oneDay = true;
                     idstring = OneKTime.ToString() + "|" + stepCount.ToString() + "|" + kcal.ToString() + "|" + distance.ToString() + "|" + time.ToString();
                 }
-                else
+                else//当天最后一条 加入当天 再开始下一天
                 {
-                    stepCount = int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
-                    kcal = int.Parse(HistoryData[kkk].ToString().Split('|')[3]);
-                    distance = int.Parse(HistoryData[kkk].ToString().Split('|')[4]);
-                    time = int.Parse(HistoryData[kkk].ToString().Split('|')[5]);
+                    stepCount += int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
+                    kcal += int.Parse(HistoryData[kkk].ToString().Split('|')[3]);
+                    distance += int.Parse(HistoryData[kkk].ToString().Split('|')[4]);
+                    time += int.Parse(HistoryData[kkk].ToString().Split('|')[5]);
                     oneDay = false;
-                    
+                    idstring = OneKTime.ToString() + "|" + stepCount.ToString() + "|" + kcal.ToString() + "|" + distance.ToString() + "|" + time.ToString();
                     newData.Add(idstring);
+                    stepCount = 0; kcal = 0; distance = 0; time = 0;
                 }
 
 

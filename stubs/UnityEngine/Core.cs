@@ -379,7 +379,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static MethodInfo FindMethod(Type type, string name, int arguments)
+        public static MethodInfo FindMethod(Type type, string name, int arguments)
         {
             for (; type != null; type = type.BaseType)
             {
