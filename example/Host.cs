@@ -165,6 +165,15 @@ public static class Host
         throw new ArgumentException("no member " + member + " on " + target.name);
     }
 
+    /// <summary>Only what is shown can be touched.</summary>
+    static void Shown(GameObject target)
+    {
+        if (!target.activeInHierarchy)
+        {
+            throw new ArgumentException(target.name + " is not shown");
+        }
+    }
+
     /// <summary>Sends an event to the handlers on the object, or else on its nearest parent that has one.</summary>
     static void Send<T>(GameObject target, Action<T> call)
     {
@@ -184,6 +193,7 @@ public static class Host
 
     static void Pointer(GameObject target, bool down, bool up, Vector2 delta)
     {
+        Shown(target);
         PointerEventData data = new PointerEventData { pointerEnter = target, delta = delta };
         if (down)
         {
@@ -200,6 +210,7 @@ public static class Host
     /// <summary>A drag in five moves, then its end.</summary>
     static void Drag(GameObject target, Vector2 delta)
     {
+        Shown(target);
         PointerEventData data = new PointerEventData { pointerEnter = target, delta = new Vector2(delta.x / 5, delta.y / 5) };
         for (int i = 0; i < 5; i++)
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -99,9 +100,118 @@ public static class Scene
         quXianTu.UserName = Label("Title", tongJi.gameObject);
         quXianTu.TagetItem = Chart<Test>("TongJiTu", tongJi.gameObject).gameObject;
 
+        Team(main, tools);
+
         Add<TiaoShi>("TiaoShi", null);
         Camera camera = Add<Camera>("Camera", null);
         Add<MousePoint>("MousePoint", null).thisCamera = camera;
+    }
+
+    static GameObject Prefab(string name)
+    {
+        GameObject prefabs = Engine.Roots.FirstOrDefault(g => g.name == "Prefabs") ?? Obj("Prefabs", null, false);
+        return Obj(name, prefabs);
+    }
+
+    /// <summary>A prefab holding Texts by the given names.</summary>
+    static GameObject TextItem(string name, params string[] texts)
+    {
+        GameObject item = Prefab(name);
+        foreach (string text in texts)
+        {
+            Label(text, item);
+        }
+        return item;
+    }
+
+    static Image Figure(string name, GameObject parent)
+    {
+        Image image = Add<Image>(name, parent);
+        image.enabled = false;
+        return image;
+    }
+
+    /// <summary>The team screens: members and a member's profile, matches and their maps, ranking, honours.</summary>
+    static void Team(GameObject main, Canvas tools)
+    {
+        // 团队成员
+        Canvas tuanDui = Screen("TuanDui", main, false);
+        TuanDuiChengYuanShuJi list = Add<TuanDuiChengYuanShuJi>("ChengYuanList", tuanDui.gameObject);
+        list.Item = TextItem("ChengYuanItem", "LeXingTeam_ChengYuan_Name");
+        list.TeamName = Label("TeamName", tuanDui.gameObject);
+        list.photo = Add<Image>("photo", tuanDui.gameObject);
+        BeiRenXinXi open = list.gameObject.AddComponent<BeiRenXinXi>();
+        open.Item = Profile("ChengYuanXinXi", tuanDui.gameObject);
+        open.Item.SetActive(false);
+        open.thisBG = tuanDui.gameObject;
+        open.tools = tools;
+        open.LieBiao1Test = Chart<Test>("TaLieBiao1", open.Item);
+        open.LieBiao2Test = Chart<Test>("TaLieBiao2", open.Item);
+        open.LieBiao3Test = Chart<Test>("TaLieBiao3", open.Item);
+        open.LieBiao1 = open.LieBiao1Test.gameObject;
+        open.LieBiao2 = open.LieBiao2Test.gameObject;
+        open.LieBiao3 = open.LieBiao3Test.gameObject;
+        open.fanhui = Add<Button>("fanhui", open.Item);
+        open.fanhui.onClick.AddPersistentListener(() => { open.Item.SetActive(false); tools.enabled = true; }, UnityEventCallState.RuntimeOnly);
+
+        // 团队赛事
+        Canvas saiShi = Screen("SaiShi", main, false);
+        TuanDuiSaiShiShuJi matches = Add<TuanDuiSaiShiShuJi>("SaiShiList", saiShi.gameObject);
+        matches.Item = TextItem("SaiShiItem", "LeXingTeam_TuanDuiSaiShi_Name");
+        matches.Map = Prefab("MapItem");
+        matches.Map.AddComponent<Image>();
+        Obj("BDiTu", matches.Map);
+        ScrollRect scroll = Add<ScrollRect>("MapScroll", saiShi.gameObject);
+        matches.MapFather = Obj("MapFather", scroll.gameObject);
+        scroll.content = matches.MapFather.transform as RectTransform;
+        scroll.horizontalScrollbar = Add<Scrollbar>("MapScrollbar", scroll.gameObject);
+        scroll.gameObject.AddComponent<MainMove>().enabled = false;
+
+        // 赛事排名 与 地图
+        GameObject xiangQing = Screen("SaiShiXiangQing", main, false).gameObject;
+        TuanDuiDiTu diTu = saiShi.gameObject.AddComponent<TuanDuiDiTu>();
+        diTu.Item = xiangQing;
+        diTu.thisCanvas = saiShi.gameObject;
+        diTu.tools = tools;
+        string[][] points = { new[] { "QiDian", "LanZhou", "YinChuan", "ZhongDian" }, new[] { "WuHan", "NanJing" }, new string[0] };
+        for (int m = 0; m < points.Length; m++)
+        {
+            GameObject pic = Obj("LeXingTeam_Pic_" + (m + 1), xiangQing, false);
+            for (int i = 0; i < points[m].Length; i++)
+            {
+                GameObject point = Obj("name_" + points[m][i], pic);
+                point.transform.localPosition = new Vector3(100 * (i + 1), 50 * (i + 1), 0);
+                Obj("Image", point).transform.localPosition = new Vector3(0, 20, 0);
+            }
+        }
+        TuanDuiPaiMing paiMing = Add<TuanDuiPaiMing>("PaiMing", xiangQing);
+        paiMing.paimingfather = paiMing.gameObject;
+        paiMing.xiaorens = Obj("xiaorens", xiangQing);
+        paiMing.xiaoren = Figure("xiaoren", paiMing.xiaorens);
+        paiMing.xiaoren1 = Figure("xiaoren1", paiMing.xiaorens);
+        paiMing.LeXingTeam_HuoDong = Obj("LeXingTeam_HuoDong", xiangQing);
+        Label("LXT_HD_DateTime", paiMing.LeXingTeam_HuoDong);
+        for (int i = 1; i <= 4; i++)
+        {
+            Add<Image>("LXT_HD_Day" + i, paiMing.LeXingTeam_HuoDong);
+        }
+        paiMing.paiming = Prefab("paiming");
+        foreach (string row in new[] { "PaiMing_1", "PaiMing_2" })
+        {
+            GameObject place = Obj(row, paiMing.paiming);
+            Label("Text", Label("Num", place).gameObject);
+            Add<Image>("Image", place);
+        }
+        MapShuoMing shuoMing = xiangQing.AddComponent<MapShuoMing>();
+        shuoMing.active = Figure("DaTu", xiangQing);
+        shuoMing.Null = Figure("MapZheZhao", xiangQing);
+        shuoMing.TermListPlane = Obj("TermListPlane", xiangQing, false);
+        shuoMing.TermListFather = Obj("TermListFather", shuoMing.TermListPlane);
+        shuoMing.TermList = TextItem("TermList", "LeXingTeam_ChengYuan_Name", "LeXingTeam_ChengYuan_Mi");
+
+        // 团队荣誉
+        Canvas rongYu = Screen("RongYu", main, false);
+        Add<LeXingTeamHonor>("HonorList", rongYu.gameObject).Item = TextItem("HonorItem", "liuyi", "mingci");
     }
 
     /// <summary>A member's basic data: name, height, weight, age, short description.</summary>

@@ -210,7 +210,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
 					xiaoren.name = "My:"+MatchGroup[j].ToString().Split('|')[1];
 					xiaoren.transform.position = GameObject.Find("name_" + MatchGroup[j].ToString().Split('|')[1]).transform.Find("Image").transform.position;
 				}
-                else if (name.Equals(MatchGroup[j].ToString().Split('|')[0]))
+                else if (!xiaoren1.enabled)//第一个其他团队用 xiaoren1，其余复制
                 {
                     xiaoren1.enabled = true;
                     xiaoren1.name ="Other:"+ MatchGroup[j].ToString().Split('|')[1];

@@ -13,6 +13,6 @@ public abstract class SceneTest
 
     protected static string Run(params string[] lines)
     {
-        return string.Join("\n", lines.Select(Host.Execute));
+        return string.Join("\n", lines.Select(Host.Execute).Where(o => o.Length > 0));
     }
 }

@@ -3,7 +3,6 @@
 // <string xmlns="http://tempuri.org/">JSON</string>, and of the image folder the app downloads from.
 using System;
 using System.Collections.Specialized;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -147,30 +146,34 @@ public static class Service
         }
     }
 
-    /// <summary>{name: [rows]}, each row read as a DataTable reads it (a repeated column gets a number: name, name1).</summary>
+    /// <summary>{name: [rows]}, a row named as a DataTable names its columns (a repeated name gets a number: name, name1).</summary>
     static string Rows(string name, string sql, params string[] values)
     {
-        DataTable result = new DataTable();
-        using (MySqlConnection connection = new MySqlConnection(ConnectionString))
-        {
-            connection.Open();
-            using (MySqlDataReader reader = Command(connection, sql, values).ExecuteReader())
-            {
-                result.Load(reader);
-            }
-        }
         MemoryStream stream = new MemoryStream();
+        using (MySqlConnection connection = new MySqlConnection(ConnectionString))
         using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
         {
+            connection.Open();
+            MySqlDataReader reader = Command(connection, sql, values).ExecuteReader();
+            System.Collections.Generic.List<string> columns = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                string column = reader.GetName(i);
+                for (int n = 1; columns.Contains(column); n++)
+                {
+                    column = reader.GetName(i) + n;
+                }
+                columns.Add(column);
+            }
             writer.WriteStartObject();
             writer.WriteStartArray(name);
-            foreach (DataRow row in result.Rows)
+            while (reader.Read())
             {
                 writer.WriteStartObject();
-                foreach (DataColumn column in result.Columns)
+                for (int i = 0; i < columns.Count; i++)
                 {
-                    writer.WritePropertyName(column.ColumnName);
-                    object value = row[column];
+                    writer.WritePropertyName(columns[i]);
+                    object value = reader.GetValue(i);
                     if (value is DBNull)
                     {
                         writer.WriteNullValue();
@@ -190,6 +193,7 @@ public static class Service
                 }
                 writer.WriteEndObject();
             }
+            reader.Close();
             writer.WriteEndArray();
             writer.WriteEndObject();
         }
