@@ -28,7 +28,7 @@ public static class Host
         switch (words[0])
         {
             case "call":
-                Call(Find(words[1]), words[2], words.Skip(3).ToArray());
+                output = Call(words[1], words[2], words.Skip(3).ToArray());
                 break;
             case "set":
                 Set(Find(words[1]), words[2], words[3]);
@@ -115,12 +115,18 @@ public static class Host
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Calls a script's method as a listener or the band's message does: private ones too; an IEnumerator runs as a coroutine.</summary>
-    static void Call(GameObject target, string method, string[] args)
+    /// <summary>
+    /// Calls a script's method as a listener or the band's message does: private ones too; an
+    /// IEnumerator runs as a coroutine. A class of the app that is no script (SecurityHelper) is
+    /// named by its class name. What the method returns is shown.
+    /// </summary>
+    static string Call(string name, string method, string[] args)
     {
-        foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+        Type type = typeof(SecurityHelper).Assembly.GetType(name);
+        object[] targets = type != null && !typeof(Component).IsAssignableFrom(type) ? new object[] { type } : Find(name).GetComponents<MonoBehaviour>();
+        foreach (object script in targets)
         {
-            MethodInfo m = Engine.FindMethod(script.GetType(), method, args.Length);
+            MethodInfo m = Engine.FindMethod(script as Type ?? script.GetType(), method, args.Length);
             if (m != null)
             {
                 object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
@@ -132,16 +138,17 @@ public static class Host
                 catch (TargetInvocationException e)
                 {
                     Debug.LogException(e.InnerException);
-                    return;
+                    return "";
                 }
                 if (result is IEnumerator routine)
                 {
-                    script.StartCoroutine(routine);
+                    ((MonoBehaviour)script).StartCoroutine(routine);
+                    return "";
                 }
-                return;
+                return result == null ? "" : result.ToString();
             }
         }
-        throw new ArgumentException("no method " + method + " with " + args.Length + " arguments on " + target.name);
+        throw new ArgumentException("no method " + method + " with " + args.Length + " arguments on " + name);
     }
 
     /// <summary>Sets a field or property of a component of the object, as the scene's inspector does.</summary>

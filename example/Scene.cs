@@ -101,7 +101,10 @@ public static class Scene
         quXianTu.TagetItem = Chart<Test>("TongJiTu", tongJi.gameObject).gameObject;
 
         Team(main, tools);
+        News(main, tools);
+        Forms(main, login);
 
+        Add<MysqlData>("MysqlData", null);
         Add<TiaoShi>("TiaoShi", null);
         Camera camera = Add<Camera>("Camera", null);
         Add<MousePoint>("MousePoint", null).thisCamera = camera;
@@ -212,6 +215,83 @@ public static class Scene
         // 团队荣誉
         Canvas rongYu = Screen("RongYu", main, false);
         Add<LeXingTeamHonor>("HonorList", rongYu.gameObject).Item = TextItem("HonorItem", "liuyi", "mingci");
+    }
+
+    /// <summary>The health news: category tabs and pages, the list, the detail.</summary>
+    static void News(GameObject main, Canvas tools)
+    {
+        Canvas jianKang = Screen("JianKang", main, false);
+        GameObject bg = Obj("HealthBG", jianKang.gameObject);
+        GameObject tabs = Obj("HealthChose", bg);
+        tabs.AddComponent<ToggleGroup>();
+        HealthChose chose = tabs.AddComponent<HealthChose>();
+        chose.cuttentToggle = Add<Toggle>("Toggle_1", tabs);
+        Add<Toggle>("Toggle_2", tabs);
+        GameObject allText = Add<ScrollRect>("AllText", jianKang.gameObject).gameObject;
+        GameObject discript = Obj("discript", jianKang.gameObject, false);
+        GameObject item = TextItem("NewsItem", "wenzhang_Introduce", "wenzhang_Time");
+        item.AddComponent<testfind>();
+        item.AddComponent<toXiangXiYe>()._tools = tools;
+        GameObject wenzi = Prefab("wenzi");
+        wenzi.AddComponent<Text>();
+        GameObject tupian = Prefab("tupian");
+        tupian.AddComponent<Image>();
+        Text title = Label("title", discript), time = Label("time", discript), author = Label("author", discript);
+        GameObject neirong = Obj("neirong", discript);
+        Scrollbar bar = Add<Scrollbar>("Scrollbar", discript);
+        for (int i = 1; i <= 2; i++)
+        {
+            JianKang page = Add<JianKang>("Page_" + i, allText);
+            page.gameObject.AddComponent<Image>();
+            page.Item = item;
+            page.BG = bg;
+            page.Alltest = allText;
+            page.discript = discript;
+            page.title = title;
+            page.time = time;
+            page.author = author;
+            page.neirong = neirong;
+            page._Scrollbar = bar;
+            page.discription_wenzi = wenzi;
+            page.discription_Image = tupian;
+        }
+        allText.GetComponent<ScrollRect>().content = allText.transform.GetChild(0) as RectTransform;
+        allText.transform.GetChild(1).gameObject.SetActive(false);
+        descriptback back = Add<descriptback>("fanhui_XiangQing", discript);
+        back.BG = bg;
+        back.Alltest = allText;
+        back.discript = discript;
+        back.main = tools;
+    }
+
+    /// <summary>The profile edit screen, and the login panel's inputs.</summary>
+    static void Forms(GameObject main, GameObject login)
+    {
+        Canvas bianJi = Screen("BianJi", main, false);
+        PersonaBianJi edit = Add<PersonaBianJi>("PersonaBianJi", bianJi.gameObject);
+        edit.name = Label("name", edit.gameObject);
+        edit.height = Label("height", edit.gameObject);
+        edit.weight = Label("weight", edit.gameObject);
+        edit.age = Label("age", edit.gameObject);
+        edit.short_desc = Label("short_desc", edit.gameObject);
+        XiuGai xiuGai = Add<XiuGai>("XiuGai", edit.gameObject);
+        xiuGai.input = Add<InputField>("short_desc_input", edit.gameObject).gameObject;
+        xiuGai.input.SetActive(false);
+
+        GameObject panel = Obj("LoginBg", login);
+        InputField name = Add<InputField>("test_LoginBg_InputName", panel);
+        name.text = "请输入用户名";
+        name.transform.localPosition = new Vector3(0, -300, 0);
+        name.gameObject.AddComponent<ClearIt>();
+        InputField password = Add<InputField>("PassWord", panel);
+        password.text = "请输入密码";
+        password.transform.localPosition = new Vector3(0, -400, 0);
+        password.gameObject.AddComponent<ClearIt>();
+        TouchMove move = panel.AddComponent<TouchMove>();
+        move.testText = Label("Form_LoginBg_Name", name.gameObject, "用户名");
+        move.MoveFather = panel;
+        move.MoveTaget = Obj("MoveTaget", login);
+        move.MoveTaget.transform.localPosition = new Vector3(0, 200, 0);
     }
 
     /// <summary>A member's basic data: name, height, weight, age, short description.</summary>

@@ -348,6 +348,8 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Application.RegisterLogCallback(null);
             Time.time = 0;
+            Input.mousePosition = Vector3.zero;
+            TouchScreenKeyboard.visible = false;
         }
 
         public static IEnumerable<GameObject> AllObjects()
