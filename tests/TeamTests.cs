@@ -18,7 +18,7 @@ public class TeamTests : SceneTest
         Assert.EndsWith("(" + DateTime.Today.Day + ",3000)", Run("show line"));
         Assert.Contains("Tools: Canvas (off)", Run("show Main"));
 
-        Run("tap fanhui", "press ChengYuan_3", "wait 0.4");
+        Run("tap fanhui", "press ChengYuan_3", "wait 0.3");
         Assert.Contains("ChengYuanXinXi [inactive]", Run("show TuanDui"));
         Run("wait 0.4");
         Assert.Contains("ChengYuanXinXi: GeRenShuJu\n    Name: Text \"王五\"", Run("show TuanDui"));

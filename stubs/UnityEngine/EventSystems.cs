@@ -5,7 +5,6 @@ namespace UnityEngine.EventSystems
     {
         public GameObject pointerEnter;
         public Vector2 delta;
-        public Vector2 position;
     }
 
     public interface IEventSystemHandler { }

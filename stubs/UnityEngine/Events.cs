@@ -21,8 +21,6 @@ namespace UnityEngine.Events
             states.Add(state);
         }
 
-        public int GetPersistentEventCount() { return persistent.Count; }
-
         public void SetPersistentListenerState(int index, UnityEventCallState state)
         {
             states[index] = state;

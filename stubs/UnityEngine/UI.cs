@@ -138,11 +138,7 @@ namespace UnityEngine.UI
         public InputType inputType;
         public TouchScreenKeyboardType keyboardType;
         public bool multiLine;
-        public bool isFocused;
 
-        public void DeactivateInputField()
-        {
-            isFocused = false;
-        }
+        public void DeactivateInputField() { }
     }
 }

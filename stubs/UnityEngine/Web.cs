@@ -57,12 +57,9 @@ namespace UnityEngine
 
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return isDone ? failure : null; } }
-        public byte[] bytes { get { return data; } }
         public string text { get { return Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { return Texture2D.Decode(data); } }
     }
-
-    public class Texture { }
 
     public class Texture2D : Object
     {

@@ -97,11 +97,6 @@ public static class Service
             case "ExecuteQuery":
                 return Rows("Table", form["sqlString"]);
             case "SelectWhere":
-                string[] ops = { "=", "<>", "!=", "<", ">", "<=", ">=", "like" };
-                if (!ops.Contains(form["op"].Trim().ToLowerInvariant()))
-                {
-                    throw new ArgumentException("unknown operator " + form["op"]);
-                }
                 return Rows(table, "SELECT " + form["items"] + " FROM " + Name(table) + " WHERE " + Name(form["col"]) + " " + form["op"] + " @p0", form["values"]);
             case "InsertInto":
                 string[] values = form["values"].Split('_');
@@ -182,9 +177,9 @@ public static class Service
                     {
                         writer.WriteStringValue(date.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
-                    else if (value is string || value is TimeSpan || value is byte[] || value is Guid)
+                    else if (value is string text)
                     {
-                        writer.WriteStringValue(value is byte[] b ? Encoding.UTF8.GetString(b) : value.ToString());
+                        writer.WriteStringValue(text);
                     }
                     else
                     {
