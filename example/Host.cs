@@ -34,13 +34,13 @@ public static class Host
                 Set(Find(words[1]), words[2], words[3]);
                 break;
             case "tap":
-                Pointer(Find(words[1]), true, true, Vector2.zero);
+                Pointer(Find(words[1]), true, true);
                 break;
             case "press":
-                Pointer(Find(words[1]), true, false, Vector2.zero);
+                Pointer(Find(words[1]), true, false);
                 break;
             case "release":
-                Pointer(Find(words[1]), false, true, Vector2.zero);
+                Pointer(Find(words[1]), false, true);
                 break;
             case "drag":
                 Drag(Find(words[1]), new Vector2(Number(words[2]), Number(words[3])));
@@ -133,11 +133,11 @@ public static class Host
                 object result;
                 try
                 {
-                    result = m.Invoke(m.IsStatic ? null : script, values);
+                    result = Engine.Invoke(script, method, values);
                 }
-                catch (TargetInvocationException e)
+                catch (Exception e)
                 {
-                    Debug.LogException(e.InnerException);
+                    Debug.LogException(e);
                     return "";
                 }
                 if (result is IEnumerator routine)
@@ -198,10 +198,10 @@ public static class Host
         }
     }
 
-    static void Pointer(GameObject target, bool down, bool up, Vector2 delta)
+    static void Pointer(GameObject target, bool down, bool up)
     {
         Shown(target);
-        PointerEventData data = new PointerEventData { pointerEnter = target, delta = delta };
+        PointerEventData data = new PointerEventData { pointerEnter = target };
         if (down)
         {
             Input.pressed = true;

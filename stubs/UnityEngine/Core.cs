@@ -395,9 +395,10 @@ namespace UnityEngine
             return null;
         }
 
-        internal static object Invoke(object target, string name, object[] args)
+        /// <summary>Calls a method (private or static too) of the object, or of the class when target is a Type.</summary>
+        public static object Invoke(object target, string name, object[] args)
         {
-            MethodInfo m = FindMethod(target.GetType(), name, args.Length);
+            MethodInfo m = FindMethod(target as Type ?? target.GetType(), name, args.Length);
             if (m == null)
             {
                 throw new MissingMethodException(target.GetType().Name, name);
@@ -584,7 +585,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.GetValue(made) is Object value && map.TryGetValue(value, out Object copy) && copy != made)
+                    if (f.GetValue(made) is Object value && map.TryGetValue(value, out Object copy))
                     {
                         f.SetValue(made, copy);
                     }

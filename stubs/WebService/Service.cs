@@ -100,10 +100,10 @@ public static class Service
                 return Rows(table, "SELECT " + form["items"] + " FROM " + Name(table) + " WHERE " + Name(form["col"]) + " " + form["op"] + " @p0", form["values"]);
             case "InsertInto":
                 string[] values = form["values"].Split('_');
-                return Affected(table, "INSERT INTO " + Name(table) + " VALUES (" + Parameters(values.Length, ", ") + ")", values);
+                return Affected(table, "INSERT INTO " + Name(table) + " VALUES (" + Parameters(values.Length) + ")", values);
             case "ExInsertInto":
                 string[] inserted = form["values"].Split('_');
-                return Affected(table, "INSERT INTO " + Name(table) + " (" + string.Join(", ", form["col"].Split('~').Select(Name)) + ") VALUES (" + Parameters(inserted.Length, ", ") + ")", inserted);
+                return Affected(table, "INSERT INTO " + Name(table) + " (" + string.Join(", ", form["col"].Split('~').Select(Name)) + ") VALUES (" + Parameters(inserted.Length) + ")", inserted);
             case "UpdateInto":
                 string[] set = form["cols"].Split('~');
                 return Affected(table, "UPDATE " + Name(table) + " SET " + string.Join(", ", set.Select((c, i) => Name(c) + " = @p" + i)) + " WHERE " + Name(form["selectkey"]) + " = @p" + set.Length,
@@ -116,9 +116,9 @@ public static class Service
         }
     }
 
-    static string Parameters(int count, string separator)
+    static string Parameters(int count)
     {
-        return string.Join(separator, Enumerable.Range(0, count).Select(i => "@p" + i));
+        return string.Join(", ", Enumerable.Range(0, count).Select(i => "@p" + i));
     }
 
     static MySqlCommand Command(MySqlConnection connection, string sql, string[] values)
