@@ -20,6 +20,7 @@ public class MysqlData : MonoBehaviour
         yield return www_data;
         if (www_data.error != null)
         {
+            SelectTable = new ArrayList();
             Debug.Log(www_data.error);
         }
         else
@@ -67,6 +68,7 @@ public class MysqlData : MonoBehaviour
         yield return www_data;
         if (www_data.error != null)
         {
+            SelectTable = new ArrayList();
             Debug.Log(www_data.error);
         }
         else
@@ -338,6 +340,7 @@ public class MysqlData : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
+            SelectTable = new ArrayList();
             Debug.Log("error :" + www.error);
         }
         else
@@ -379,6 +382,7 @@ public class MysqlData : MonoBehaviour
         yield return www;
         if (www.error != null)
         {
+            SelectTable = new ArrayList();
             Debug.Log("error :" + www.error);
         }
         else

@@ -52,7 +52,7 @@ public class MysqlDataTests
     [Fact]
     public void AFailingStatementIsLoggedAndSelectsNoRows()
     {
-        Assert.Null(Run(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "id", "SELECT id FROM no_such_table")));
+        Assert.Empty(Run(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "id", "SELECT id FROM no_such_table")));
         Assert.Contains(Db.Logs, l => l.StartsWith("error :500") && l.Contains("no_such_table"));
     }
 }
