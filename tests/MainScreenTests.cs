@@ -58,6 +58,20 @@ public class MainScreenTests : SceneTest
     }
 
     [Fact]
+    public void SyncWithAFewRecordsMissingIsSavedAndOneWithNoneIsNot()
+    {
+        Init.ServiceTiem = DateTime.Today.AddHours(12);
+        Run("call BLE_Interface BingData 1", "call BLE_Interface returnHistoryStart 20");
+        for (int i = 1; i <= 19; i++)
+        {
+            Run("call BLE_Interface returnHistoryTime " + i + "|10|1|8|1");
+        }
+        Run("call BLE_Interface returnHistoryEnd end", "call BLE_Interface returnHistoryStart 0", "call BLE_Interface returnHistoryEnd end");
+        Assert.Equal("3190", Db.Execute("SELECT daily_step_count FROM customer_step WHERE created_date = CURDATE()"));
+        Assert.DoesNotContain(Db.Logs, l => l.Contains("Exception"));
+    }
+
+    [Fact]
     public void HistoryWithNoDataSaysSoThenGoesBack()
     {
         BLE_Interface ble = Host.Find("BLE_Interface").GetComponent<BLE_Interface>();
