@@ -214,16 +214,22 @@ public static class Host
         }
     }
 
-    /// <summary>A drag in five moves, then its end.</summary>
+    /// <summary>A press, a drag in five moves, the release (the finger still in its last frame), then the drag's end.</summary>
     static void Drag(GameObject target, Vector2 delta)
     {
         Shown(target);
-        PointerEventData data = new PointerEventData { pointerEnter = target, delta = new Vector2(delta.x / 5, delta.y / 5) };
-        for (int i = 0; i < 5; i++)
+        PointerEventData data = new PointerEventData { pointerEnter = target };
+        Input.pressed = true;
+        Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        data.delta = new Vector2(delta.x / 5, delta.y / 5);
+        for (int i = 1; i <= 5; i++)
         {
+            data.position = new Vector2(delta.x * i / 5, delta.y * i / 5);
             Send<IDragHandler>(target, h => h.OnDrag(data));
             Engine.RunFrame(Frame);
         }
+        data.delta = Vector2.zero;
+        Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
         Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
     }
 

@@ -56,7 +56,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         if (eventData.pointerEnter != null)
         {
             _gameObject = eventData.pointerEnter;
-            vdown = eventData.delta;
+            vdown = eventData.position;
         }
         waitTime = Time.time;
         startTime = true;
@@ -92,16 +92,16 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public void OnPointerUp(PointerEventData eventData)
     {
         up = false;
-        startTime = false;
-        vup = eventData.delta;
+        vup = eventData.position;
         Vector2 result = vdown - vup;
-        // A release with almost no movement since the press counts as a tap and also opens the
-        // profile.
-        if (Mathf.Abs(result.y) < 0.3f && Mathf.Abs(result.x) < 0.3f)
+        // A release with almost no movement since the press, before the hold has opened the profile,
+        // counts as a tap and opens it.
+        if (startTime && Mathf.Abs(result.y) < 0.3f && Mathf.Abs(result.x) < 0.3f)
         {
             up = true;
             StartCoroutine(WaitAndPrint());
         }
+        startTime = false;
     }
     IEnumerator Loading(string id)
     {

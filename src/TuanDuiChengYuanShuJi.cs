@@ -30,7 +30,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
     IEnumerator StartBingData()
     {
         string customerId = PlayerPrefs.GetString("id").Replace("\\", "\\\\").Replace("'", "''");
-        string sql = string.Format("SELECT cs1.id,cs1.`name`,gr.`name`,cs1.photo FROM customer as cs left join customer as cs1 on cs.group_id=cs1.group_id left join `group` as gr on cs.group_id=gr.id where cs.id='" + customerId + "' and cs.`name`!=cs1.`name`");
+        string sql = string.Format("SELECT cs1.id,cs1.`name`,gr.`name`,cs1.photo FROM customer as cs left join customer as cs1 on cs.group_id=cs1.group_id and cs.`name`!=cs1.`name` left join `group` as gr on cs.group_id=gr.id where cs.id='" + customerId + "'");
         string _cols = string.Format("{0}~{1}~{2}~{3}", cols.id.ToString(), cols.name.ToString(), cols.name1.ToString(), cols.photo.ToString());
         IEnumerator yy2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
         yield return StartCoroutine(yy2);
@@ -42,7 +42,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
                 DestroyObject(transform.GetChild(i).gameObject);
             }
         }
-        for (int i = 0; i < ChengYuan.Count; i++)
+        for (int i = 0; i < ChengYuan.Count && ChengYuan[i].ToString().Split('|')[0] != string.Empty; i++)//没有其他成员时只有团队一行
         {
             GameObject chengYuan = Instantiate(Item);
             string Name;
@@ -71,7 +71,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         WWW myWWW = new WWW(jpgString);
         yield return myWWW;
         Texture2D jpg;
-        if (myWWW.texture != null)
+        if (myWWW.error == null)
         {
             jpg = myWWW.texture;
         }
@@ -87,11 +87,11 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         float voffiec = 0;
         if (jpg.width > jpg.height)
         {
-            size = jpg.height < 200 ? 200 : jpg.height;
+            size = jpg.height;
         }
         else
         {
-            size = jpg.width < 200 ? 200 : jpg.width;
+            size = jpg.width;
         }
 
         string ImageByteToString = size.ToString() + "_" + hoffiec.ToString() + "_" + voffiec.ToString();

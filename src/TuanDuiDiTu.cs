@@ -30,15 +30,19 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        DownDelta = eventData.delta;
+        DownDelta = eventData.position;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        UpDelta = eventData.delta;
+        UpDelta = eventData.position;
 
         Vector2 absdistance = DownDelta - UpDelta;
         Debug.Log(eventData.pointerEnter);
+        if (eventData.pointerEnter == null)
+        {
+            return;
+        }
         if (eventData.pointerEnter.name.Contains("DiTu"))
         {
             string aa = eventData.pointerEnter.name.Split('_')[0].ToString();

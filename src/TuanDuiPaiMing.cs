@@ -123,7 +123,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
         ArrayList Match = MysqlData.SelectTable;
         if (Match.Count > 0)
         {
-            GameObject saiShi = new GameObject();
+            GameObject saiShi = null;
             for (int i = 0; i < Match.Count; i++)
             {
                 if ((i + 1) % 2 == 0)
@@ -242,7 +242,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
             ArrayList Match1 = MysqlData.SelectTable;
             if (Match1.Count>0)
             {
-                GameObject saiShi = new GameObject();
+                GameObject saiShi = null;
                 for (int i = 0; i < Match1.Count; i++)
                 {
                     if ((i + 1) % 2 == 0)

@@ -34,7 +34,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 		_tweenV.AnimationCurve = AnimationCurve.Linear(0, 0, 0.135f, 1);
 		_tweenV.LoopType = dfTweenLoopType.Once;
 		/////////////////计算每个分页的位置///////////////
-		float pianyi=(1f/(transform.GetChild(0).transform.childCount-1));
+		float pianyi=(1f/Mathf.Max(transform.GetChild(0).transform.childCount-1, 1));
 		for(int i=0;i<transform.GetChild(0).transform.childCount;i++)
 		{
 			fenyeweizhi.Add(pianyi*i);
@@ -59,7 +59,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 	{
 		if(!_tweenV.IsPlaying)
 		{
-			_tweenV.StartValue = float.Parse(fenyeweizhi[yema].ToString());
+			_tweenV.StartValue = GetComponent<ScrollRect>().horizontalScrollbar.value;
 			_tweenV.EndValue = float.Parse(fenyeweizhi[yema].ToString());
 			_tweenV.Play();
 		}

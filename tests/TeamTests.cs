@@ -23,6 +23,11 @@ public class TeamTests : SceneTest
         Run("wait 0.4");
         Assert.Contains("ChengYuanXinXi: GeRenShuJu\n    Name: Text \"王五\"", Run("show TuanDui"));
         Assert.EndsWith("(" + DateTime.Today.Day + ",0)", Run("show line"));
+
+        // the release after a hold opens nothing more; a drag down the list opens nothing
+        Run("release ChengYuan_3", "wait 1", "tap fanhui", "drag ChengYuan_1 0 -100");
+        Assert.DoesNotContain(Db.Logs, l => l.Contains("Exception"));
+        Assert.Contains("ChengYuanXinXi [inactive]", Run("show TuanDui"));
     }
 
     [Fact]
@@ -33,6 +38,11 @@ public class TeamTests : SceneTest
         Assert.Contains("ChengYuan_3: Text \"王五\"", shown);
         Assert.DoesNotContain("张三", shown);
         Assert.Contains("TeamName: Text \"晨跑队\"\n  photo: Image 8x8", shown);
+
+        // the only member of a team
+        shown = Open("6", "TuanDui", "call ChengYuanList BingData", "show TuanDui");
+        Assert.DoesNotContain("ChengYuan_", shown);
+        Assert.Contains("TeamName: Text \"夜跑队\"\n  photo: Image 8x8", shown);
     }
 
     [Fact]
@@ -43,8 +53,15 @@ public class TeamTests : SceneTest
         Assert.Contains("DiTu_2: Text \"长江之旅\"", shown);
         Assert.Contains("Map_1: Image Map_1\n        DiTu_1\n      Map_2: Image Map_2", shown);
         Assert.Contains("MapScroll: ScrollRect, MainMove, dfTweenFloat\n", shown);
-        Assert.Equal("MapScrollbar: Scrollbar 1", Run("drag MapScroll -300 0", "show MapScrollbar"));
-        Assert.Equal("MapScrollbar: Scrollbar 0", Run("drag MapScroll 300 0", "show MapScrollbar"));
+        Assert.Equal("MapScrollbar: Scrollbar 1", Run("drag Map_1 -300 0", "show MapScrollbar"));
+        Assert.Equal("MapScrollbar: Scrollbar 0", Run("drag Map_2 300 0", "show MapScrollbar"));
+        Assert.Contains("SaiShiXiangQing [inactive]", Run("show Main"));
+    }
+
+    [Fact]
+    public void ATeamInOneMatchHasItsMapOnTheFirstPage()
+    {
+        Assert.Equal("MapScrollbar: Scrollbar 0", Open("6", "SaiShi", "call SaiShiList BingData", "show MapScrollbar"));
     }
 
     [Fact]

@@ -5,6 +5,7 @@ namespace UnityEngine.EventSystems
     {
         public GameObject pointerEnter;
         public Vector2 delta;
+        public Vector2 position;
     }
 
     public interface IEventSystemHandler { }

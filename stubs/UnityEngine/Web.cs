@@ -58,7 +58,8 @@ namespace UnityEngine
         public bool isDone { get { return task.IsCompleted; } }
         public string error { get { return isDone ? failure : null; } }
         public string text { get { return Encoding.UTF8.GetString(data); } }
-        public Texture2D texture { get { return Texture2D.Decode(data); } }
+        /// <summary>The downloaded image; as in the engine, a small placeholder when the bytes hold none.</summary>
+        public Texture2D texture { get { return Texture2D.Decode(data) ?? new Texture2D(8, 8); } }
     }
 
     public class Texture2D : Object
@@ -101,8 +102,14 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
 
+        /// <summary>As in the engine, no sprite (an error logged) when the rect is not inside the texture.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
+            if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
+            {
+                Debug.Log("no sprite: the rect " + rect.width + "x" + rect.height + " at " + rect.x + "," + rect.y + " is not inside the " + texture.width + "x" + texture.height + " texture");
+                return null;
+            }
             return new Sprite { texture = texture, rect = rect, name = texture.width + "x" + texture.height };
         }
     }
