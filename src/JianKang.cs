@@ -107,14 +107,14 @@ public class JianKang : MonoBehaviour
             }
             //解析新闻html格式
             HtmlDocument _htmlDocument = new HtmlDocument();
-            _htmlDocument.LoadHtml(_JianKang[i].ToString().Split('|')[3]);
+            _htmlDocument.LoadHtml(_JianKang[i].ToString().Split(new char[] { '|' }, 4)[3]);
             HtmlNode rootNode = _htmlDocument.DocumentNode;
             HtmlNode temp=null;
             foreach (HtmlNode p in rootNode.SelectNodes("//p") ?? new HtmlNodeCollection(rootNode))
             {
                 //LoadHtml 包含html标签的会有转换问题
                 //下句转换 "&lt; p &gt;1去啊啊去啊<br />&lt;/ p &gt;" to "<p>1去啊啊去啊<br /></p>"
-                temp = HtmlNode.CreateNode(p.InnerHtml);
+                temp = HtmlNode.CreateNode("<div>" + p.InnerHtml + "</div>");//一个段落可有多个节点（多张图片）
                 if (!p.InnerText.Trim().Equals(String.Empty))
                 {
                     GameObject wen_zi = (GameObject)Instantiate(discription_wenzi);
@@ -140,12 +140,12 @@ public class JianKang : MonoBehaviour
                 {
                     foreach (HtmlNode item in img)
                     {
-                        string ImageString = item.SelectSingleNode("//img[1]").Attributes["src"].Value;
+                        string ImageString = item.Attributes["src"].Value;
                         if (!ImageString.Trim().Equals(String.Empty))
                         {                         
                             WWW myWWW = new WWW(ImageString);
                             yield return myWWW;
-                            if (myWWW.texture != null)
+                            if (myWWW.error == null)
                             {
                                 GameObject img_tu = (GameObject)Instantiate(discription_Image);
                                 img_tu.GetComponent<Image>().sprite = Sprite.Create(myWWW.texture, new Rect(0, 0, myWWW.texture.width, myWWW.texture.height), new Vector2(0, 0));

@@ -34,6 +34,10 @@ public class NewsAndFormTests : SceneTest
         Run("call fanhui_XiangQing back");
         Assert.Contains("Tools: Canvas\n", Run("show Main"));
         Assert.Contains("discript [inactive]", Run("show JianKang"));
+
+        // a paragraph with text and two pictures
+        Db.Execute("UPDATE news SET description = '<p>热身<img src=\"http://127.0.0.1:8090/images/news1.png\"/><img src=\"http://127.0.0.1:8090/images/news2.png\"/></p>' WHERE id = 2");
+        Assert.Equal("neirong\n  wenzi(Clone): Text \"热身\"\n  tupian(Clone): Image 40x30\n  tupian(Clone): Image 24x16", Run("call Name_1_2 ShowDetial", "show neirong"));
     }
 
     [Fact]
