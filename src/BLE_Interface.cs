@@ -361,13 +361,14 @@ public class BLE_Interface : MonoBehaviour
             ArrayList DESC = MysqlData.SelectTable;
 
             int zj = DESC.Count > 0 ? int.Parse(DESC[0].ToString().Split('|')[0]) : 0;
+            string customerId = PlayerPrefs.GetString("id").Replace("\\", "\\\\").Replace("'", "''");
             for (int i = 0; i < newData.Count; i++)
             {
                 string item = newData[i].ToString();
 
                 DateTime thisDateTime = DateTime.Parse(item.Split('|')[0]);
                 string DTString = thisDateTime.Year.ToString() + "-" + thisDateTime.Month.ToString() + "-" + thisDateTime.Day.ToString();
-                string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", PlayerPrefs.GetString("id").Replace("\\", "\\\\").Replace("'", "''"), DTString);
+                string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", customerId, DTString);
                 string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), cols.id.ToString());
 
                 IEnumerator xx = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
@@ -404,7 +405,7 @@ public class BLE_Interface : MonoBehaviour
                 string item = newData[0].ToString();
                 DateTime thisDateTime = DateTime.Parse(item.Split('|')[0]);
                 string DTString = thisDateTime.Year.ToString() + "-" + thisDateTime.Month.ToString() + "-" + thisDateTime.Day.ToString();
-                string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", PlayerPrefs.GetString("id").Replace("\\", "\\\\").Replace("'", "''"), DTString);
+                string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", customerId, DTString);
                 string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), cols.id.ToString());
 
                 IEnumerator xx = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);

@@ -105,7 +105,7 @@ namespace UnityEngine
         /// <summary>As in the engine, no sprite (an error logged) when the rect is not inside the texture.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
+            if (rect.x + rect.width > texture.width || rect.y + rect.height > texture.height)
             {
                 Debug.Log("no sprite: the rect " + rect.width + "x" + rect.height + " at " + rect.x + "," + rect.y + " is not inside the " + texture.width + "x" + texture.height + " texture");
                 return null;
