@@ -71,8 +71,8 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             for (int i = 0; i < _gameObject.transform.parent.transform.childCount; i++)
             {
                 string name = _gameObject.transform.parent.transform.GetChild(i).name;
-                string biaoshi = name.Split('_')[0].ToString();
-                string id = name.Split('_')[1].ToString();
+                string biaoshi = name.Split('_')[0];
+                string id = name.Split('_')[1];
                 if (biaoshi == "ChengYuan")
                 {
                     // Other screens read the member id under the key "Otherid".

@@ -60,7 +60,7 @@ public class JianKang : MonoBehaviour
         }
         for (int i = 0; i < _JianKang.Count; i++)
         {
-            GameObject saiShi = (GameObject)Instantiate(Item);
+            GameObject saiShi = Instantiate(Item);
             saiShi.transform.parent = this.transform;
             saiShi.transform.name = "Name_"+fenlei+"_"+_JianKang[i].ToString().Split('|')[2];
             saiShi.transform.localScale = new Vector3(1, 1, 1);
@@ -117,7 +117,7 @@ public class JianKang : MonoBehaviour
                 temp = HtmlNode.CreateNode("<div>" + p.InnerHtml + "</div>");//一个段落可有多个节点（多张图片）
                 if (!p.InnerText.Trim().Equals(String.Empty))
                 {
-                    GameObject wen_zi = (GameObject)Instantiate(discription_wenzi);
+                    GameObject wen_zi = Instantiate(discription_wenzi);
                     wen_zi.GetComponent<Text>().text = p.InnerText.Trim();
                     wen_zi.transform.parent = neirong.transform;
                     wen_zi.transform.localScale = new Vector3(1, 1, 1);
@@ -147,7 +147,7 @@ public class JianKang : MonoBehaviour
                             yield return myWWW;
                             if (myWWW.error == null)
                             {
-                                GameObject img_tu = (GameObject)Instantiate(discription_Image);
+                                GameObject img_tu = Instantiate(discription_Image);
                                 img_tu.GetComponent<Image>().sprite = Sprite.Create(myWWW.texture, new Rect(0, 0, myWWW.texture.width, myWWW.texture.height), new Vector2(0, 0));
                                 img_tu.transform.parent = neirong.transform;
                                 img_tu.transform.localScale = new Vector3(1, 1, 1);

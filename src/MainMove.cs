@@ -50,7 +50,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 		if(!_tweenV.IsPlaying)
 		{
 			_tweenV.StartValue=GetComponent<ScrollRect>().horizontalScrollbar.value; 
-			_tweenV.EndValue=float.Parse(fenyeweizhi[yema].ToString()); 
+			_tweenV.EndValue=(float)fenyeweizhi[yema]; 
 			_tweenV.Play();
 		}
 
@@ -60,7 +60,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 		if(!_tweenV.IsPlaying)
 		{
 			_tweenV.StartValue = GetComponent<ScrollRect>().horizontalScrollbar.value;
-			_tweenV.EndValue = float.Parse(fenyeweizhi[yema].ToString());
+			_tweenV.EndValue = (float)fenyeweizhi[yema];
 			_tweenV.Play();
 		}
 	}

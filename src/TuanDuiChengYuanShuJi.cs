@@ -54,7 +54,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         }
         GroupName = ChengYuan[0].ToString().Split('|')[2];
         TeamName.text = GroupName;
-        string jpgstring = ChengYuan[0].ToString().Split('|')[3].ToString() == string.Empty ? "0.jpg" : ChengYuan[0].ToString().Split('|')[3].ToString();
+        string jpgstring = ChengYuan[0].ToString().Split('|')[3] == string.Empty ? "0.jpg" : ChengYuan[0].ToString().Split('|')[3];
         StartCoroutine("GetWebImage", GbValue.DownLoadingImage + jpgstring);
         StopCoroutine(StartBingData());
     }

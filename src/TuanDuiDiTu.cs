@@ -45,8 +45,8 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
         if (eventData.pointerEnter.name.Contains("DiTu"))
         {
-            string aa = eventData.pointerEnter.name.Split('_')[0].ToString();
-            string id = eventData.pointerEnter.name.Split('_')[1].ToString();
+            string aa = eventData.pointerEnter.name.Split('_')[0];
+            string id = eventData.pointerEnter.name.Split('_')[1];
             setMap(id);
         }
         else
@@ -54,8 +54,8 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             for (int i = 0; i < eventData.pointerEnter.transform.childCount; i++)
             {
                 string name1 = eventData.pointerEnter.transform.GetChild(i).name;
-                string str = name1.Split('_')[0].ToString();
-                string id = name1.Split('_')[1].ToString();
+                string str = name1.Split('_')[0];
+                string id = name1.Split('_')[1];
                 if (absdistance.Equals(Vector2.zero) && str == "DiTu")
                 {
                     setMap(id);

@@ -133,7 +133,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                 }
                 else
                 {
-                    saiShi = (GameObject)Instantiate(paiming);
+                    saiShi = Instantiate(paiming);
                     saiShi.transform.parent = transform;
                     saiShi.transform.localScale = new Vector3(1, 1, 1);
                     saiShi.transform.Find("PaiMing_1").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
@@ -189,11 +189,11 @@ public class TuanDuiPaiMing : MonoBehaviour {
                         }
                         if (Math.Min(_point, _point1) == _point)
 						{
-							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / (decimal)1000)).ToString("#0.00"));
+							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
 						}
 						else
 						{
-							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j + 1].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / (decimal)1000)).ToString("#0.00"));
+							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j + 1].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
 						}
 						break;
 					}
@@ -218,7 +218,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                 }
                 else
                 {
-                    Image newXiaoren = (Image)Instantiate(xiaoren1);
+                    Image newXiaoren = Instantiate(xiaoren1);
                     newXiaoren.transform.parent = xiaoren1.transform.parent;
 					newXiaoren.transform.localScale = xiaoren1.transform.localScale;
                     newXiaoren.enabled = true;
@@ -252,7 +252,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                     }
                     else
                     {
-                        saiShi = (GameObject)Instantiate(paiming);
+                        saiShi = Instantiate(paiming);
                         saiShi.transform.parent = transform;
                         saiShi.transform.localScale = new Vector3(1, 1, 1);
                         saiShi.transform.Find("PaiMing_1").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
@@ -265,7 +265,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
             }
             else
             {
-                GameObject saiShi = (GameObject)Instantiate(paiming);
+                GameObject saiShi = Instantiate(paiming);
                 saiShi.transform.parent = transform;
                 saiShi.transform.localScale = new Vector3(1, 1, 1);
                 saiShi.transform.Find("PaiMing_1").Find("Num").GetComponent<Text>().text = "暂无排名";

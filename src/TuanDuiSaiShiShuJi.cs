@@ -61,7 +61,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
                 string name = TuanDuiSaiShi[i].ToString().Split('|')[0];
                 if (name == string.Empty)
                 {
-                    GameObject saiShi = (GameObject)Instantiate(Item);
+                    GameObject saiShi = Instantiate(Item);
                     saiShi.transform.parent = transform;
                     saiShi.transform.localScale = new Vector3(1, 1, 1);
                     saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().text = "暂无参加任何赛事";
@@ -69,14 +69,14 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
                 }
                 else
                 {
-                    GameObject saiShi = (GameObject)Instantiate(Item);
+                    GameObject saiShi = Instantiate(Item);
                     saiShi.transform.parent = transform;
                     saiShi.transform.localScale = new Vector3(1, 1, 1);
                     string match_status = TuanDuiSaiShi[i].ToString().Split('|')[3];
                     saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().text =match_status=="1"? name+"(当前)":name;
                     saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().name = "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
                     
-                    GameObject MapItem = (GameObject)Instantiate(Map);
+                    GameObject MapItem = Instantiate(Map);
                     MapItem.transform.parent = MapFather.transform;
                     MapItem.transform.localScale = new Vector3(1, 1, 1);
                     MapItem.name = "Map_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
@@ -87,7 +87,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
         }
         else
         {
-            GameObject saiShi = (GameObject)Instantiate(Item);
+            GameObject saiShi = Instantiate(Item);
             saiShi.transform.parent = transform;
             saiShi.transform.localScale = new Vector3(1, 1, 1);
            
