@@ -311,17 +311,16 @@ public class BLE_Interface : MonoBehaviour
             bool oneDay = true;
             for (int i = 0; i < HistoryData.Count; i++)
             {
-                int kkk = i;
                 ////开始成一循环  是一天为单位
-                DateTime OneKTime = DateTime.Parse(HistoryData[kkk].ToString().Split('|')[0]);
+                DateTime OneKTime = DateTime.Parse(HistoryData[i].ToString().Split('|')[0]);
                 DateTime TwoKTime = new DateTime();
                 
                 if (HistoryData.Count == 1)
                 {
-                    stepCount = int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
-                    kcal = int.Parse(HistoryData[kkk].ToString().Split('|')[3]);
-                    distance = int.Parse(HistoryData[kkk].ToString().Split('|')[4]);
-                    time = int.Parse(HistoryData[kkk].ToString().Split('|')[5]);
+                    stepCount = int.Parse(HistoryData[i].ToString().Split('|')[2]);
+                    kcal = int.Parse(HistoryData[i].ToString().Split('|')[3]);
+                    distance = int.Parse(HistoryData[i].ToString().Split('|')[4]);
+                    time = int.Parse(HistoryData[i].ToString().Split('|')[5]);
                     idstring = OneKTime.ToString() + "|" + stepCount.ToString() + "|" + kcal.ToString() + "|" + distance.ToString() + "|" + time.ToString();
                     
                     newData.Add(idstring);
@@ -329,23 +328,23 @@ public class BLE_Interface : MonoBehaviour
                 }
                 else if (i < HistoryData.Count - 1)
                 {
-                    TwoKTime = DateTime.Parse(HistoryData[(kkk) + 1].ToString().Split('|')[0]);
+                    TwoKTime = DateTime.Parse(HistoryData[i + 1].ToString().Split('|')[0]);
                 }
                 if (OneKTime.ToShortDateString().Equals(TwoKTime.ToShortDateString()))
                 {
-                    stepCount +=int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
-                    kcal += int.Parse(HistoryData[kkk].ToString().Split('|')[3]);
-                    distance += int.Parse(HistoryData[kkk].ToString().Split('|')[4]);
-                    time += int.Parse(HistoryData[kkk].ToString().Split('|')[5]);
+                    stepCount +=int.Parse(HistoryData[i].ToString().Split('|')[2]);
+                    kcal += int.Parse(HistoryData[i].ToString().Split('|')[3]);
+                    distance += int.Parse(HistoryData[i].ToString().Split('|')[4]);
+                    time += int.Parse(HistoryData[i].ToString().Split('|')[5]);
                     oneDay = true;
                     idstring = OneKTime.ToString() + "|" + stepCount.ToString() + "|" + kcal.ToString() + "|" + distance.ToString() + "|" + time.ToString();
                 }
                 else//当天最后一条 加入当天 再开始下一天
                 {
-                    stepCount += int.Parse(HistoryData[kkk].ToString().Split('|')[2]);
-                    kcal += int.Parse(HistoryData[kkk].ToString().Split('|')[3]);
-                    distance += int.Parse(HistoryData[kkk].ToString().Split('|')[4]);
-                    time += int.Parse(HistoryData[kkk].ToString().Split('|')[5]);
+                    stepCount += int.Parse(HistoryData[i].ToString().Split('|')[2]);
+                    kcal += int.Parse(HistoryData[i].ToString().Split('|')[3]);
+                    distance += int.Parse(HistoryData[i].ToString().Split('|')[4]);
+                    time += int.Parse(HistoryData[i].ToString().Split('|')[5]);
                     oneDay = false;
                     idstring = OneKTime.ToString() + "|" + stepCount.ToString() + "|" + kcal.ToString() + "|" + distance.ToString() + "|" + time.ToString();
                     newData.Add(idstring);
@@ -355,9 +354,8 @@ public class BLE_Interface : MonoBehaviour
 
             }
 
-            IEnumerator xx1 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, "id",
-              "SELECT id FROM customer_step ORDER BY id DESC");
-            yield return StartCoroutine(xx1);
+            yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "id",
+              "SELECT id FROM customer_step ORDER BY id DESC"));
             ArrayList DESC = MysqlData.SelectTable;
 
             int zj = DESC.Count > 0 ? int.Parse(DESC[0].ToString().Split('|')[0]) : 0;
@@ -383,16 +381,14 @@ public class BLE_Interface : MonoBehaviour
                     int daily_step_time = int.Parse(baby[0].ToString().Split('|')[3]) + int.Parse(item.Split('|')[4]);
                     string sqlupdate = string.Format("UPDATE customer_step SET `{0}` ={4}, `{1}` ={5}, `{2}` ={6}, `{3}` ={7} WHERE id = {8}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), daily_step_count, daily_step_distance, daily_energy, daily_step_time, baby[0].ToString().Split('|')[4]);
 
-                    IEnumerator xx3 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, "~", sqlupdate);
-                    yield return StartCoroutine(xx3);
+                    yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "~", sqlupdate));
 
                 }
                 else//新增
                 {
                     zj++;
                     string values = string.Format("{0}_{1}_{2}_{3}_{4}_{5}_{6}", zj, Cuttentid, int.Parse(item.Split('|')[1]), int.Parse(item.Split('|')[3]), int.Parse(item.Split('|')[2]), int.Parse(item.Split('|')[4]), DTString);
-                    IEnumerator xx3 = MysqlData.MySqlInsert(GbValue.WSIP, "customer_step", values);
-                    yield return StartCoroutine(xx3);
+                    yield return StartCoroutine(MysqlData.MySqlInsert(GbValue.WSIP, "customer_step", values));
 
                     idstring+="tiao:"+newData.Count.ToString()+ "@" + DTString+item.ToString() + "*\n";
                 }
@@ -408,8 +404,7 @@ public class BLE_Interface : MonoBehaviour
                 string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", customerId, DTString);
                 string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), cols.id.ToString());
 
-                IEnumerator xx = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
-                yield return StartCoroutine(xx);
+                yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql));
                 ArrayList baby = MysqlData.SelectTable;
                 if (baby.Count > 0)
                 {

@@ -13,8 +13,7 @@ public class GLmain : MonoBehaviour {
             Destroy(GameObject.Find("line").transform.GetChild(i).gameObject);
         }
         VectorLine vll = new VectorLine((string)obj[0], (Vector3[])obj[1], (Material)obj[2], (float)obj[3]);
-        Transform gg = GameObject.Find("PaoBuShuJu").transform;
-            VectorManager.ObjectSetup(gg.gameObject, vll, Visibility.Always, Brightness.None);//把线层加点
+            VectorManager.ObjectSetup(GameObject.Find("PaoBuShuJu"), vll, Visibility.Always, Brightness.None);//把线层加点
 
         vll.vectorObject.transform.parent = GameObject.Find("line").transform;//把线 封装在chart层
 

@@ -27,8 +27,7 @@ public class LeXingTeamHonor : MonoBehaviour
         string groupId = PlayerPrefs.GetString("group_id").Replace("\\", "\\\\").Replace("'", "''");
         string sql = string.Format("select gm.match_id,gm.ranking,m.name from groupmatch as gm inner join `match` as m on gm.match_id=m.id inner join `group` as g on g.id = gm.group_id WHERE m.match_status=2 and gm.group_id='" + groupId + "' order by gm.ranking ASC limit 0,25");
         string _cols = string.Format("{0}~{1}", cols.name.ToString(), cols.ranking.ToString());        
-        IEnumerator yy2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
-        yield return StartCoroutine(yy2);
+        yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql));
         ArrayList _Personalhonor = MysqlData.SelectTable;
         if (transform.childCount != 0)
         {

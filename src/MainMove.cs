@@ -74,9 +74,8 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 	private void OnValueChanged(Vector2 check)
 	{
 		m_fScroll = check.x;
-		float current =  check.x;
-		float count=(1f/(transform.GetChild(0).transform.childCount-1));;
-		float num = current / count;
+		float count=(1f/(transform.GetChild(0).transform.childCount-1));
+		float num = check.x / count;
         float num1 = 0;
         if (isMove > 0)
         {

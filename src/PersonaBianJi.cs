@@ -31,8 +31,7 @@ public class PersonaBianJi : MonoBehaviour {
     IEnumerator StartBingData()
     {
         string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.name, cols.height, cols.weight, cols.age, cols.short_desc);
-        IEnumerator xx2 = MysqlData.MySqlSelect(GbValue.WSIP, "customer", _cols.Replace('~', ','), _cols, "id", "=", PlayerPrefs.GetString("id"));
-        yield return StartCoroutine(xx2);
+        yield return StartCoroutine(MysqlData.MySqlSelect(GbValue.WSIP, "customer", _cols.Replace('~', ','), _cols, "id", "=", PlayerPrefs.GetString("id")));
         ArrayList bianji = MysqlData.SelectTable;
         if (bianji.Count > 0)
         {
@@ -48,8 +47,7 @@ public class PersonaBianJi : MonoBehaviour {
     {
         string sql = string.Format("UPDATE customer set height='{0}',weight='{1}',short_desc='{2}' where id='{3}'",EscapeSql(height),EscapeSql(weight),EscapeSql(short_desc),EscapeSql(PlayerPrefs.GetString("id")));
         string _cols = string.Format("{0}~{1}~{2}", cols.height, cols.weight, cols.short_desc);
-        IEnumerator xx2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
-        yield return StartCoroutine(xx2);
+        yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql));
 
         StopCoroutine(StartBingData());
     }

@@ -5,13 +5,12 @@ using System.Security.Cryptography;
 
 public class SecurityHelper
 {
-    private static byte[] Keys = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+    private static byte[] RgbIV = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
     public static string Encrypt(string EncryptString, string EncryptKey)
     {
         EncryptKey = EncryptKey.PadRight(8, ' ');
         byte[] RgbKey = Encoding.UTF8.GetBytes(EncryptKey.Substring(0, 8));
-        byte[] RgbIV = Keys;
         byte[] InputByteArray = Encoding.UTF8.GetBytes(EncryptString);
         DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
         MemoryStream mStream = new MemoryStream();
@@ -27,7 +26,6 @@ public class SecurityHelper
         {
             DecryptKey = DecryptKey.PadRight(8, ' ');
             byte[] RgbKey = Encoding.UTF8.GetBytes(DecryptKey.Substring(0, 8));
-            byte[] RgbIV = Keys;
             byte[] InputByteArray = Convert.FromBase64String(DecryptString);
             DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
             MemoryStream mStream = new MemoryStream();
@@ -46,8 +44,7 @@ public class SecurityHelper
     {
         byte[] ValueByteArray = new UnicodeEncoding().GetBytes(InputValue);
         byte[] ShaValueByteArray = new SHA256Managed().ComputeHash(ValueByteArray);
-        string shaValueVale = Convert.ToBase64String(ShaValueByteArray);
-        return shaValueVale;
+        return Convert.ToBase64String(ShaValueByteArray);
     }
 
     public static string MD5(string InputValue)

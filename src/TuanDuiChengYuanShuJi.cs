@@ -32,8 +32,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         string customerId = PlayerPrefs.GetString("id").Replace("\\", "\\\\").Replace("'", "''");
         string sql = string.Format("SELECT cs1.id,cs1.`name`,gr.`name`,cs1.photo FROM customer as cs left join customer as cs1 on cs.group_id=cs1.group_id and cs.`name`!=cs1.`name` left join `group` as gr on cs.group_id=gr.id where cs.id='" + customerId + "'");
         string _cols = string.Format("{0}~{1}~{2}~{3}", cols.id.ToString(), cols.name.ToString(), cols.name1.ToString(), cols.photo.ToString());
-        IEnumerator yy2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
-        yield return StartCoroutine(yy2);
+        yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql));
         ArrayList ChengYuan = MysqlData.SelectTable;
         if (transform.childCount != 0)
         {
@@ -45,8 +44,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         for (int i = 0; i < ChengYuan.Count && ChengYuan[i].ToString().Split('|')[0] != string.Empty; i++)//没有其他成员时只有团队一行
         {
             GameObject chengYuan = Instantiate(Item);
-            string Name;
-            Name = ChengYuan[i].ToString().Split('|')[1];
+            string Name = ChengYuan[i].ToString().Split('|')[1];
             chengYuan.transform.parent = this.transform;
             chengYuan.transform.localScale = new Vector3(1, 1, 1);
             chengYuan.transform.Find("LeXingTeam_ChengYuan_Name").GetComponent<Text>().text = Name;

@@ -45,7 +45,6 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
         if (eventData.pointerEnter.name.Contains("DiTu"))
         {
-            string aa = eventData.pointerEnter.name.Split('_')[0];
             string id = eventData.pointerEnter.name.Split('_')[1];
             setMap(id);
         }
