@@ -455,7 +455,7 @@ public class BLE_Interface : MonoBehaviour
     private void AddData(string str)
     {
         //读的时候一次读5分钟
-        DateTime sDateTime = Init.ServiceTiem.AddMinutes(-count * 5);
+        DateTime sDateTime = Init.ServiceTime.AddMinutes(-count * 5);
         if (_Number.ToString().Equals(str.Split('|')[0]))
         {
             HistoryData.Add(sDateTime.ToString() + "|" + str);

@@ -5,5 +5,5 @@ using System;
 /// </summary>
 public class Init
 {
-    public static DateTime ServiceTiem = DateTime.Now;
+    public static DateTime ServiceTime = DateTime.Now;
 }

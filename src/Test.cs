@@ -17,7 +17,7 @@ public class Test : MonoBehaviour
         string _cols = string.Format("{0}~{1}~{2}", cols.daily_step_count, cols.daily_step_distance, cols.created_date);
         yield return StartCoroutine(MysqlData.MySqlSelect(GbValue.WSIP, "customer_step", _cols.Replace('~', ','), _cols, "customer_id", "=", customerId));
         ArrayList steps = MysqlData.SelectTable;
-        DateTime today = Init.ServiceTiem.Date;
+        DateTime today = Init.ServiceTime.Date;
         DateTime first = cType == 2 ? today.AddDays(1 - today.Day) : today.AddDays(-6);
         Vector3[] points = new Vector3[(today - first).Days + 1];
         for (int i = 0; i < points.Length; i++)

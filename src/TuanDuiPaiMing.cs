@@ -69,7 +69,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
             DateTime uudata = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
             string _uudata = uudata.Year.ToString() + "." + uudata.Month.ToString() + "." + uudata.Day.ToString();
             LeXingTeam_HuoDong.transform.Find("LXT_HD_DateTime").GetComponent<Text>().text = _uudata + "-" + _enddate;
-            TimeSpan end = enddate - Init.ServiceTiem;
+            TimeSpan end = enddate - Init.ServiceTime;
             int JLDay = end.Days + 1;
             for (int i = 0; i < 4; i++)
             {

@@ -24,7 +24,7 @@ static class Db
         Engine.Reset();
         Logs.Clear();
         Engine.LogSink = Logs.Add;
-        Init.ServiceTiem = DateTime.Now;
+        Init.ServiceTime = DateTime.Now;
         Execute(File.ReadAllText(Path.Combine(Root, "db/schema.sql")));
         foreach (string file in files)
         {

@@ -44,7 +44,7 @@ public class MainScreenTests : SceneTest
     [Fact]
     public void SyncUploadsOneTotalPerCalendarDay()
     {
-        Init.ServiceTiem = DateTime.Today.AddDays(1).AddMinutes(7);
+        Init.ServiceTime = DateTime.Today.AddDays(1).AddMinutes(7);
         Run("call BLE_Interface BingData 1", "call BLE_Interface returnHistoryStart 3",
             "call BLE_Interface returnHistoryTime 1|100|5|80|3", "call BLE_Interface returnHistoryTime 2|200|6|90|4");
         Assert.Contains("value: Text \"67%\"", Run("show loading"));
@@ -60,7 +60,7 @@ public class MainScreenTests : SceneTest
     [Fact]
     public void SyncWithAFewRecordsMissingIsSavedAndOneWithNoneIsNot()
     {
-        Init.ServiceTiem = DateTime.Today.AddHours(12);
+        Init.ServiceTime = DateTime.Today.AddHours(12);
         Run("call BLE_Interface BingData 1", "call BLE_Interface returnHistoryStart 20");
         for (int i = 1; i <= 19; i++)
         {

@@ -67,7 +67,7 @@ public class TeamTests : SceneTest
     [Fact]
     public void RankingShowsEveryTeamAtItsPoint()
     {
-        Init.ServiceTiem = DateTime.Today.AddHours(12);
+        Init.ServiceTime = DateTime.Today.AddHours(12);
         string shown = Open("1", "SaiShi", "call ChengYuanList BingData", "call SaiShiList BingData", "tap DiTu_1", "show SaiShiXiangQing");
         Assert.Contains("SaiShi [inactive]", Run("show Main"));
         Assert.Contains("LeXingTeam_Pic_1\n", shown);
