@@ -39,7 +39,7 @@ public class BLE_Interface : MonoBehaviour
     private string bleNamestring = string.Empty;
 
     private string dengru = string.Empty;
-    private bool uu = true;
+    private bool firstLoading = true;
 
     private string DataString = string.Empty;
     private string idstring1 = string.Empty;
@@ -201,7 +201,7 @@ public class BLE_Interface : MonoBehaviour
         LieBiao1Test.cType = 0;
         LieBiao1Test.enabled = true;
         yield return new WaitForSeconds(0.5F);
-        if (!uu)
+        if (!firstLoading)
         {
             LieBiao1Test.StartCoroutine("Start");
         }
@@ -210,7 +210,7 @@ public class BLE_Interface : MonoBehaviour
         LieBiao2Test.cType = 1;
         LieBiao2Test.enabled = true;
         yield return new WaitForSeconds(0.5F);
-        if (!uu)
+        if (!firstLoading)
         {
             LieBiao2Test.StartCoroutine("Start");
 
@@ -219,7 +219,7 @@ public class BLE_Interface : MonoBehaviour
         LieBiao3Test.cType = 2;
         LieBiao3Test.enabled = true;
         yield return new WaitForSeconds(0.5F);
-        if (!uu)
+        if (!firstLoading)
         {
             LieBiao3Test.StartCoroutine("Start");
 
@@ -232,7 +232,7 @@ public class BLE_Interface : MonoBehaviour
 
         tools_BG.GetComponent<Choose>().ChooseObject(main);//把 panel 加入 tolls 清单
         tools_BG.GetComponent<Choose>().setCuttentToggle(startToggle);
-        uu = false;
+        firstLoading = false;
     }
 
 
@@ -369,17 +369,17 @@ public class BLE_Interface : MonoBehaviour
                 string sql = string.Format("SELECT * FROM customer_step WHERE customer_id='{0}' AND created_date='{1}'", customerId, DTString);
                 string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), cols.id.ToString());
 
-                IEnumerator xx = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
-                yield return StartCoroutine(xx);
+                IEnumerator selectDay = MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql);
+                yield return StartCoroutine(selectDay);
 
-                ArrayList baby = MysqlData.SelectTable;
-                if (baby.Count > 0)//修改
+                ArrayList dayRows = MysqlData.SelectTable;
+                if (dayRows.Count > 0)//修改
                 {
-                    int daily_step_count = int.Parse(baby[0].ToString().Split('|')[0]) + int.Parse(item.Split('|')[1]);
-                    int daily_step_distance = int.Parse(baby[0].ToString().Split('|')[1]) + int.Parse(item.Split('|')[3]);
-                    int daily_energy = int.Parse(baby[0].ToString().Split('|')[2]) + int.Parse(item.Split('|')[2]);
-                    int daily_step_time = int.Parse(baby[0].ToString().Split('|')[3]) + int.Parse(item.Split('|')[4]);
-                    string sqlupdate = string.Format("UPDATE customer_step SET `{0}` ={4}, `{1}` ={5}, `{2}` ={6}, `{3}` ={7} WHERE id = {8}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), daily_step_count, daily_step_distance, daily_energy, daily_step_time, baby[0].ToString().Split('|')[4]);
+                    int daily_step_count = int.Parse(dayRows[0].ToString().Split('|')[0]) + int.Parse(item.Split('|')[1]);
+                    int daily_step_distance = int.Parse(dayRows[0].ToString().Split('|')[1]) + int.Parse(item.Split('|')[3]);
+                    int daily_energy = int.Parse(dayRows[0].ToString().Split('|')[2]) + int.Parse(item.Split('|')[2]);
+                    int daily_step_time = int.Parse(dayRows[0].ToString().Split('|')[3]) + int.Parse(item.Split('|')[4]);
+                    string sqlupdate = string.Format("UPDATE customer_step SET `{0}` ={4}, `{1}` ={5}, `{2}` ={6}, `{3}` ={7} WHERE id = {8}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), daily_step_count, daily_step_distance, daily_energy, daily_step_time, dayRows[0].ToString().Split('|')[4]);
 
                     yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "~", sqlupdate));
 
@@ -392,8 +392,8 @@ public class BLE_Interface : MonoBehaviour
 
                     idstring+="tiao:"+newData.Count.ToString()+ "@" + DTString+item.ToString() + "*\n";
                 }
-                yield return StartCoroutine(xx);
-                baby = MysqlData.SelectTable;
+                yield return StartCoroutine(selectDay);
+                dayRows = MysqlData.SelectTable;
                 
             }
             if (newData.Count > 0)
@@ -405,8 +405,8 @@ public class BLE_Interface : MonoBehaviour
                 string _cols = string.Format("{0}~{1}~{2}~{3}~{4}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), cols.id.ToString());
 
                 yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols, sql));
-                ArrayList baby = MysqlData.SelectTable;
-                if (baby.Count > 0)
+                ArrayList dayRows = MysqlData.SelectTable;
+                if (dayRows.Count > 0)
                 {
                     sendHistorySuccess();
 

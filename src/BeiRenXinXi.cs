@@ -27,7 +27,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     float waitTime;
     bool startTime;
     GameObject _gameObject;
-    bool uu = true;
+    bool firstLoading = true;
     void Start()
     {
         fanhui.interactable = true;
@@ -43,7 +43,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             if (upTime - waitTime > 0.5f)
             {
                 startTime = false;
-                StartCoroutine(WaitAndPrint());
+                StartCoroutine(OpenProfile());
                 up = false;
             }
 
@@ -62,7 +62,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         startTime = true;
     }
 
-    IEnumerator WaitAndPrint()
+    IEnumerator OpenProfile()
     {
         if (up)
         {
@@ -99,7 +99,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         if (startTime && Mathf.Abs(result.y) < 0.3f && Mathf.Abs(result.x) < 0.3f)
         {
             up = true;
-            StartCoroutine(WaitAndPrint());
+            StartCoroutine(OpenProfile());
         }
         startTime = false;
     }
@@ -119,7 +119,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         LieBiao3Test.enabled = true;
         // Start runs only once per component, so on later openings it is sent again to reload the
         // charts for the new member.
-        if (!uu)
+        if (!firstLoading)
         {
             if (LieBiao1Test.enabled)
             {
@@ -129,7 +129,7 @@ public class BeiRenXinXi : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             }
         }
         yield return new WaitForSeconds(0.5f);
-        uu = false;
+        firstLoading = false;
         fanhui.interactable = true;
     }
 }
