@@ -12,10 +12,10 @@ public class GLmain : MonoBehaviour {
         {
             Destroy(GameObject.Find("line").transform.GetChild(i).gameObject);
         }
-        VectorLine vll = new VectorLine((string)obj[0], (Vector3[])obj[1], (Material)obj[2], (float)obj[3]);
-            VectorManager.ObjectSetup(GameObject.Find("PaoBuShuJu"), vll, Visibility.Always, Brightness.None);//把线层加点
+        VectorLine vectorLine = new VectorLine((string)obj[0], (Vector3[])obj[1], (Material)obj[2], (float)obj[3]);
+            VectorManager.ObjectSetup(GameObject.Find("PaoBuShuJu"), vectorLine, Visibility.Always, Brightness.None);//把线层加点
 
-        vll.vectorObject.transform.parent = GameObject.Find("line").transform;//把线 封装在chart层
+        vectorLine.vectorObject.transform.parent = GameObject.Find("line").transform;//把线 封装在chart层
 
         VectorLine.UpdateCameraInfo();//立刻物体，线层 放置好位置
     }

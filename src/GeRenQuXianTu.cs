@@ -30,47 +30,47 @@ public class GeRenQuXianTu : MonoBehaviour
         personal.gameObject.SetActive(false);
         personalTongJi.gameObject.SetActive(true);
         personalTongJi.enabled = true;
-        Test ress = TagetItem.GetComponent<Test>();
-        ress.id = PlayerPrefs.GetString("id");
+        Test chart = TagetItem.GetComponent<Test>();
+        chart.id = PlayerPrefs.GetString("id");
         if (name == "1")
         {
             UserName.text = "最近一周步数";
-            ress.cType = 0;
+            chart.cType = 0;
             // Enabling the component triggers Start only the first time, so later clicks call it
             // directly to reload.
             if (click > 0)
             {
-                ress.SendMessage("Start");
+                chart.SendMessage("Start");
             }
             else
             {
-                ress.enabled = true;
+                chart.enabled = true;
             }
         }
         else if (name == "2")
         {
             UserName.text = "最近一周里程";
-            ress.cType = 1;
+            chart.cType = 1;
             if (click > 0)
             {
-                ress.SendMessage("Start");
+                chart.SendMessage("Start");
             }
             else
             {
-                ress.enabled = true;
+                chart.enabled = true;
             }
         }
         else if (name == "3")
         {
             UserName.text = "当月步数";
-            ress.cType = 2;
+            chart.cType = 2;
             if (click > 0)
             {
-                ress.SendMessage("Start");
+                chart.SendMessage("Start");
             }
             else
             {
-                ress.enabled = true;
+                chart.enabled = true;
             }
         }
         click++;

@@ -33,14 +33,14 @@ public class JianKang : MonoBehaviour
     #region 主界面数据源绑定
     public void BingData(string fenlei)
     {
-        StartCoroutine(StartBingData1(fenlei));
+        StartCoroutine(StartBingData(fenlei));
     }
     /// <summary>
     /// 按分类获取新闻数据
     /// </summary>
     /// <param name="fenlei"></param>
     /// <returns></returns>
-    IEnumerator StartBingData1(string fenlei)
+    IEnumerator StartBingData(string fenlei)
     {
         if (!IsNumber(fenlei))
         {
@@ -69,7 +69,7 @@ public class JianKang : MonoBehaviour
 
             saiShi.transform.Find("wenzhang_Time").GetComponent<Text>().text = _JianKang[i].ToString().Split('|')[1];
         }
-        StopCoroutine(StartBingData1(fenlei));
+        StopCoroutine(StartBingData(fenlei));
     }
     #endregion
 
@@ -109,12 +109,12 @@ public class JianKang : MonoBehaviour
             HtmlDocument _htmlDocument = new HtmlDocument();
             _htmlDocument.LoadHtml(_JianKang[i].ToString().Split(new char[] { '|' }, 4)[3]);
             HtmlNode rootNode = _htmlDocument.DocumentNode;
-            HtmlNode temp=null;
+            HtmlNode paragraph=null;
             foreach (HtmlNode p in rootNode.SelectNodes("//p") ?? new HtmlNodeCollection(rootNode))
             {
                 //LoadHtml 包含html标签的会有转换问题
                 //下句转换 "&lt; p &gt;1去啊啊去啊<br />&lt;/ p &gt;" to "<p>1去啊啊去啊<br /></p>"
-                temp = HtmlNode.CreateNode("<div>" + p.InnerHtml + "</div>");//一个段落可有多个节点（多张图片）
+                paragraph = HtmlNode.CreateNode("<div>" + p.InnerHtml + "</div>");//一个段落可有多个节点（多张图片）
                 if (!p.InnerText.Trim().Equals(String.Empty))
                 {
                     GameObject wen_zi = Instantiate(discription_wenzi);
@@ -127,7 +127,7 @@ public class JianKang : MonoBehaviour
                 HtmlNodeCollection img = new HtmlNodeCollection(HtmlNode.CreateNode(string.Empty));
                 try
                 {
-                    img = temp.SelectNodes("//img");
+                    img = paragraph.SelectNodes("//img");
                     imgcount = img.Count;
                    
                 }

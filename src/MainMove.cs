@@ -12,7 +12,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 	private float BeginDragX;
 	private ArrayList fenyeweizhi=new ArrayList();
 	private dfTweenFloat _tweenV;
-	private float isMove;
+	private float dragDeltaX;
 	// Use this for initialization
 	void Start () 
 	{
@@ -43,7 +43,7 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 
 		public void OnDrag(PointerEventData eventData)
     {
-		isMove=eventData.delta.x;
+		dragDeltaX=eventData.delta.x;
     }
     public void OnEndDrag(PointerEventData eventData)
 	{
@@ -74,10 +74,10 @@ public class MainMove : MonoBehaviour, IEndDragHandler, IDragHandler {
 	private void OnValueChanged(Vector2 check)
 	{
 		m_fScroll = check.x;
-		float count=(1f/(transform.GetChild(0).transform.childCount-1));
-		float num = check.x / count;
+		float pageWidth=(1f/(transform.GetChild(0).transform.childCount-1));
+		float num = check.x / pageWidth;
         float num1 = 0;
-        if (isMove > 0)
+        if (dragDeltaX > 0)
         {
             num1 = num.RoundToNearest(0.1f);
             

@@ -36,17 +36,17 @@ public class MapShuoMing : MonoBehaviour, IEventSystemHandler, IPointerClickHand
             active.enabled = true;
             Null.enabled = true;
 
-            string mapAdress = string.Empty;
+            string mapFolder = string.Empty;
             if (TuanDuiPaiMing.MapName == "黄河之路测试")
             {
-                mapAdress = "黄河之路";
+                mapFolder = "黄河之路";
             }
             else
             {
-                mapAdress = TuanDuiPaiMing.MapName;
+                mapFolder = TuanDuiPaiMing.MapName;
             }
 
-            active.sprite = Resources.Load<Sprite>("Max_Map/" + mapAdress + "/tu_" + name.Split('_')[1]);
+            active.sprite = Resources.Load<Sprite>("Max_Map/" + mapFolder + "/tu_" + name.Split('_')[1]);
         }
         else if (eventData.pointerEnter.name.Contains(":"))
         {

@@ -60,9 +60,9 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
     IEnumerator GetWebImage(string jpgString)
     {
 
-        WWW myWWW1 = new WWW(GbValue.DownLoadingImage + "0.png");
-        yield return myWWW1;
-        Texture2D nullpic = myWWW1.texture;
+        WWW nullWWW = new WWW(GbValue.DownLoadingImage + "0.png");
+        yield return nullWWW;
+        Texture2D nullpic = nullWWW.texture;
         photo.sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), new Vector2(0, 0));
 
         PlayerPrefs.SetString("TeamImage", jpgString);
@@ -81,8 +81,8 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         GbValue.SaveData<byte[]>("TeamImageByte", ImageByte);
 
         float size = 0;
-        float hoffiec = 0;
-        float voffiec = 0;
+        float hOffset = 0;
+        float vOffset = 0;
         if (jpg.width > jpg.height)
         {
             size = jpg.height;
@@ -92,8 +92,8 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
             size = jpg.width;
         }
 
-        string ImageByteToString = size.ToString() + "_" + hoffiec.ToString() + "_" + voffiec.ToString();
-        GbValue.SaveData<string>("TeamImageOther", ImageByteToString);
-        photo.sprite = Sprite.Create(jpg, new Rect(hoffiec, voffiec, size, size), new Vector2(0, 0));
+        string ImageOther = size.ToString() + "_" + hOffset.ToString() + "_" + vOffset.ToString();
+        GbValue.SaveData<string>("TeamImageOther", ImageOther);
+        photo.sprite = Sprite.Create(jpg, new Rect(hOffset, vOffset, size, size), new Vector2(0, 0));
     }
 }

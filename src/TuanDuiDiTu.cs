@@ -10,8 +10,8 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     public GameObject thisCanvas;
     public Canvas tools;
 
-    private Vector2 DownDelta;
-    private Vector2 UpDelta;
+    private Vector2 DownPosition;
+    private Vector2 UpPosition;
 
 
     // Use this for initialization
@@ -30,14 +30,14 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        DownDelta = eventData.position;
+        DownPosition = eventData.position;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        UpDelta = eventData.position;
+        UpPosition = eventData.position;
 
-        Vector2 absdistance = DownDelta - UpDelta;
+        Vector2 absdistance = DownPosition - UpPosition;
         Debug.Log(eventData.pointerEnter);
         if (eventData.pointerEnter == null)
         {
@@ -65,13 +65,13 @@ public class TuanDuiDiTu : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     private void setMap(string id)
     {
-        int s = 1;
+        int picNumber = 1;
         for (int i = 0; i < Item.transform.childCount; i++)
         {
-            if (Item.transform.GetChild(i).name.Equals("LeXingTeam_Pic_" + s))
+            if (Item.transform.GetChild(i).name.Equals("LeXingTeam_Pic_" + picNumber))
             {
                 Item.transform.GetChild(i).gameObject.SetActive(false);
-                s++;
+                picNumber++;
             }
         }
         Item.transform.Find("LeXingTeam_Pic_" + id).gameObject.SetActive(true);

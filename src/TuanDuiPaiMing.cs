@@ -54,9 +54,9 @@ public class TuanDuiPaiMing : MonoBehaviour {
         string sql1 = string.Format("select m.*,ifnull(t.person_count,0) as person_count from `match` as m left join (select sum(g.person_count) as person_count,match_id from groupmatch as gm inner join `group` as g on g.id = gm.group_id group by gm.match_id) as t  on t.match_id = m.id where m.match_status>=0 and m.match_status<=1 and m.id=" + SqlValue(id));
         string _cols1 = string.Format(
                                     "{0}~{1}~{2}",
-                                    cols1.start_date.ToString(),
-                                    cols1.end_date.ToString(),
-                                    cols1.name.ToString()
+                                    matchCols.start_date.ToString(),
+                                    matchCols.end_date.ToString(),
+                                    matchCols.name.ToString()
                                     );
         yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols1, sql1));
         ArrayList PaiMing1 = MysqlData.SelectTable;
@@ -66,9 +66,9 @@ public class TuanDuiPaiMing : MonoBehaviour {
             DateTime enddate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[1]);
             string _enddate = enddate.Year.ToString() + "." + enddate.Month.ToString() + "." + enddate.Day.ToString();
 
-            DateTime uudata = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
-            string _uudata = uudata.Year.ToString() + "." + uudata.Month.ToString() + "." + uudata.Day.ToString();
-            LeXingTeam_HuoDong.transform.Find("LXT_HD_DateTime").GetComponent<Text>().text = _uudata + "-" + _enddate;
+            DateTime startdate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
+            string _startdate = startdate.Year.ToString() + "." + startdate.Month.ToString() + "." + startdate.Day.ToString();
+            LeXingTeam_HuoDong.transform.Find("LXT_HD_DateTime").GetComponent<Text>().text = _startdate + "-" + _enddate;
             TimeSpan end = enddate - Init.ServiceTime;
             int JLDay = end.Days + 1;
             for (int i = 0; i < 4; i++)
@@ -89,9 +89,9 @@ public class TuanDuiPaiMing : MonoBehaviour {
             string sql1else = string.Format("select m.*,ifnull(t.person_count,0) as person_count from `match` as m left join (select sum(g.person_count) as person_count,match_id from groupmatch as gm inner join `group` as g on g.id = gm.group_id group by gm.match_id) as t  on t.match_id = m.id where m.match_status=2 and m.id=" + SqlValue(id));
             string _cols1else = string.Format(
                                         "{0}~{1}~{2}",
-                                        cols1.start_date.ToString(),
-                                        cols1.end_date.ToString(),
-                                        cols1.name.ToString()
+                                        matchCols.start_date.ToString(),
+                                        matchCols.end_date.ToString(),
+                                        matchCols.name.ToString()
                                         );
             yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols1else, sql1else));
             ArrayList PaiMing1else = MysqlData.SelectTable;
@@ -114,10 +114,10 @@ public class TuanDuiPaiMing : MonoBehaviour {
         string sql2 =string.Format("select mp.id,gm.group_step_distance,gm.group_id,g.`name` as group_name from groupmatch as gm INNER JOIN `match` as m ON gm.match_id=m.id INNER JOIN `group` as g ON g.id=gm.group_id INNER JOIN `map` as mp ON m.map_id=mp.id where m.match_status=1 and m.id="+SqlValue(id)+" order by gm.group_step_distance desc");
 		string _cols3 = string.Format(
                                     "{0}~{1}~{2}~{3}",
-                                    cols3.id.ToString(),
-                                    cols3.group_step_distance.ToString(),
-                                    cols3.group_id.ToString(),
-                                    cols3.group_name.ToString()
+                                    rankingCols.id.ToString(),
+                                    rankingCols.group_step_distance.ToString(),
+                                    rankingCols.group_id.ToString(),
+                                    rankingCols.group_name.ToString()
                                     );
 		yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols3, sql2));
         ArrayList Match = MysqlData.SelectTable;
@@ -150,8 +150,8 @@ public class TuanDuiPaiMing : MonoBehaviour {
 			string sql3 = string.Format("select * from map_points where map_id=" + SqlValue(Match[0].ToString().Split('|')[0]) + " order by distance desc");
 			string _cols4 = string.Format(
 										"{0}~{1}",
-										cols4.point_name.ToString(),
-										cols4.distance.ToString()
+										pointCols.point_name.ToString(),
+										pointCols.distance.ToString()
 										);
 			yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols4, sql3));
 			ArrayList points = MysqlData.SelectTable;
@@ -233,10 +233,10 @@ public class TuanDuiPaiMing : MonoBehaviour {
             string sql3 = string.Format("select mp.id,gm.group_step_distance,gm.group_id,g.`name` as group_name from groupmatch as gm INNER JOIN `match` as m ON gm.match_id=m.id INNER JOIN `group` as g ON g.id=gm.group_id INNER JOIN `map` as mp ON m.map_id=mp.id where m.match_status=2 and m.id=" + SqlValue(id) + " order by gm.group_step_distance desc");
             string _cols4 = string.Format(
                                         "{0}~{1}~{2}~{3}",
-                                        cols3.id.ToString(),
-                                        cols3.group_step_distance.ToString(),
-                                        cols3.group_id.ToString(),
-                                        cols3.group_name.ToString()
+                                        rankingCols.id.ToString(),
+                                        rankingCols.group_step_distance.ToString(),
+                                        rankingCols.group_id.ToString(),
+                                        rankingCols.group_name.ToString()
                                         );
             yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols4, sql3));
             ArrayList Match1 = MysqlData.SelectTable;
@@ -286,15 +286,15 @@ public class TuanDuiPaiMing : MonoBehaviour {
     {
         name
     }
-    enum cols1
+    enum matchCols
     {
         start_date,end_date,name
     }
-    enum cols3
+    enum rankingCols
     {
         id,group_step_distance,group_id,group_name
     }
-    enum cols4
+    enum pointCols
     {
         point_name,distance
     }

@@ -16,7 +16,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
     }
     public void BingData()
     {
-        StartCoroutine(StartBingData1());
+        StartCoroutine(StartBingData());
     }
     private static string SqlValue(string value)
     {
@@ -26,7 +26,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
         }
         return "'" + value.Replace("\\", "\\\\").Replace("'", "\\'") + "'";
     }
-    private IEnumerator StartBingData1()
+    private IEnumerator StartBingData()
     {
         string sql = string.Format("SELECT m.`name`,m.map_id,m.id,m.match_status FROM customer as cs left join `group` as gr on cs.group_id=gr.id  left join groupmatch as gm on cs.group_id=gm.group_id left join `match` as m on gm.match_id=m.id where cs.id="+ SqlValue(PlayerPrefs.GetString("id")));
         string _cols = string.Format(
@@ -97,7 +97,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
         MapFather.transform.parent.GetComponent<MainMove>().enabled = true;
         yield return new WaitForSeconds(0.1f);
         MapFather.transform.parent.GetComponent<MainMove>().SetFenYe(0);
-        StopCoroutine(StartBingData1());
+        StopCoroutine(StartBingData());
     }
     enum cols
     {

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 public class toXiangXiYe : MonoBehaviour, IPointerClickHandler
 {
 
-    private string name = string.Empty;
+    private string enterName = string.Empty;
     private Vector2 vdown = Vector2.zero;
     private Vector2 vup = Vector2.zero;
     private float upTime;
@@ -25,17 +25,17 @@ public class toXiangXiYe : MonoBehaviour, IPointerClickHandler
 
     }
 
-    private void Sand()
+    private void SendFromChild()
     {
         string fenlei = _gameObject.gameObject.transform.parent.name.Split('_')[1];
         string bianhao = _gameObject.gameObject.transform.parent.name.Split('_')[2];
         string all = fenlei + "_" + bianhao;
         _gameObject.transform.parent.parent.SendMessage("newdescript", all);
     }
-    private  void Sand1()
+    private  void SendFromItem()
     {
-        string	fenlei = name.Split('_')[1];
-		string bianhao = name.Split('_')[2];
+        string	fenlei = enterName.Split('_')[1];
+		string bianhao = enterName.Split('_')[2];
 		string all = fenlei + "_" + bianhao;
         _gameObject.transform.parent.SendMessage("newdescript", all);
     }
@@ -43,15 +43,15 @@ public class toXiangXiYe : MonoBehaviour, IPointerClickHandler
     {
         if (eventData.pointerEnter != null)
         {
-            name = eventData.pointerEnter.name;
+            enterName = eventData.pointerEnter.name;
             _gameObject = eventData.pointerEnter;
-            if (name.Contains("Name"))
+            if (enterName.Contains("Name"))
             {
-                Sand1();
+                SendFromItem();
 
             }
             else
-            {Sand();
+            {SendFromChild();
             }
             _tools.enabled = false;
             
