@@ -375,11 +375,11 @@ public class BLE_Interface : MonoBehaviour
                 ArrayList dayRows = MysqlData.SelectTable;
                 if (dayRows.Count > 0)//修改
                 {
-                    int daily_step_count = int.Parse(dayRows[0].ToString().Split('|')[0]) + int.Parse(item.Split('|')[1]);
-                    int daily_step_distance = int.Parse(dayRows[0].ToString().Split('|')[1]) + int.Parse(item.Split('|')[3]);
-                    int daily_energy = int.Parse(dayRows[0].ToString().Split('|')[2]) + int.Parse(item.Split('|')[2]);
-                    int daily_step_time = int.Parse(dayRows[0].ToString().Split('|')[3]) + int.Parse(item.Split('|')[4]);
-                    string sqlupdate = string.Format("UPDATE customer_step SET `{0}` ={4}, `{1}` ={5}, `{2}` ={6}, `{3}` ={7} WHERE id = {8}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), daily_step_count, daily_step_distance, daily_energy, daily_step_time, dayRows[0].ToString().Split('|')[4]);
+                    int daily_step_count = int.Parse(dayRows[0].ToString().Split('|')[(int)cols.daily_step_count]) + int.Parse(item.Split('|')[1]);
+                    int daily_step_distance = int.Parse(dayRows[0].ToString().Split('|')[(int)cols.daily_step_distance]) + int.Parse(item.Split('|')[3]);
+                    int daily_energy = int.Parse(dayRows[0].ToString().Split('|')[(int)cols.daily_energy]) + int.Parse(item.Split('|')[2]);
+                    int daily_step_time = int.Parse(dayRows[0].ToString().Split('|')[(int)cols.daily_step_time]) + int.Parse(item.Split('|')[4]);
+                    string sqlupdate = string.Format("UPDATE customer_step SET `{0}` ={4}, `{1}` ={5}, `{2}` ={6}, `{3}` ={7} WHERE id = {8}", cols.daily_step_count.ToString(), cols.daily_step_distance.ToString(), cols.daily_energy.ToString(), cols.daily_step_time.ToString(), daily_step_count, daily_step_distance, daily_energy, daily_step_time, dayRows[0].ToString().Split('|')[(int)cols.id]);
 
                     yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "~", sqlupdate));
 

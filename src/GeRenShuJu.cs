@@ -25,14 +25,14 @@ public class GeRenShuJu : MonoBehaviour
         ArrayList geren = MysqlData.SelectTable;
         if (geren.Count > 0)
         {
-            UserName.text = geren[0].ToString().Split('|')[0];
-            height.text = geren[0].ToString().Split('|')[1];
-            weight.text = geren[0].ToString().Split('|')[2];
-            age.text = geren[0].ToString().Split('|')[3];
-            short_desc.text = geren[0].ToString().Split('|')[4];
+            UserName.text = geren[0].ToString().Split('|')[(int)cols.name];
+            height.text = geren[0].ToString().Split('|')[(int)cols.height];
+            weight.text = geren[0].ToString().Split('|')[(int)cols.weight];
+            age.text = geren[0].ToString().Split('|')[(int)cols.age];
+            short_desc.text = geren[0].ToString().Split('|')[(int)cols.short_desc];
             if (type == 0)
             {
-                PlayerPrefs.SetString("group_id", geren[0].ToString().Split('|')[5]);//保存团队ID
+                PlayerPrefs.SetString("group_id", geren[0].ToString().Split('|')[(int)cols.group_id]);//保存团队ID
             }
         }
     }

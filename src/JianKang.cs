@@ -62,12 +62,12 @@ public class JianKang : MonoBehaviour
         {
             GameObject saiShi = Instantiate(Item);
             saiShi.transform.parent = this.transform;
-            saiShi.transform.name = "Name_"+fenlei+"_"+_JianKang[i].ToString().Split('|')[2];
+            saiShi.transform.name = "Name_"+fenlei+"_"+_JianKang[i].ToString().Split('|')[(int)cols.id];
             saiShi.transform.localScale = new Vector3(1, 1, 1);
 
-            saiShi.transform.Find("wenzhang_Introduce").GetComponent<Text>().text = _JianKang[i].ToString().Split('|')[0];
+            saiShi.transform.Find("wenzhang_Introduce").GetComponent<Text>().text = _JianKang[i].ToString().Split('|')[(int)cols.title];
 
-            saiShi.transform.Find("wenzhang_Time").GetComponent<Text>().text = _JianKang[i].ToString().Split('|')[1];
+            saiShi.transform.Find("wenzhang_Time").GetComponent<Text>().text = _JianKang[i].ToString().Split('|')[(int)cols.created_at];
         }
         StopCoroutine(StartBingData(fenlei));
     }
@@ -94,9 +94,9 @@ public class JianKang : MonoBehaviour
         discript.SetActive(true);
         for (int i = 0; i < _JianKang.Count; i++)
         {
-            title.text = _JianKang[i].ToString().Split('|')[0];
-            time.text = _JianKang[i].ToString().Split('|')[1];
-            author.text= _JianKang[i].ToString().Split('|')[2];
+            title.text = _JianKang[i].ToString().Split('|')[(int)colls.title];
+            time.text = _JianKang[i].ToString().Split('|')[(int)colls.created_at];
+            author.text= _JianKang[i].ToString().Split('|')[(int)colls.author];
             //清空之前生成的对象
             for (int y = 0; y < neirong.transform.childCount; y++)
             {
@@ -107,7 +107,7 @@ public class JianKang : MonoBehaviour
             }
             //解析新闻html格式
             HtmlDocument _htmlDocument = new HtmlDocument();
-            _htmlDocument.LoadHtml(_JianKang[i].ToString().Split(new char[] { '|' }, 4)[3]);
+            _htmlDocument.LoadHtml(_JianKang[i].ToString().Split(new char[] { '|' }, 4)[(int)colls.description]);
             HtmlNode rootNode = _htmlDocument.DocumentNode;
             HtmlNode paragraph=null;
             foreach (HtmlNode p in rootNode.SelectNodes("//p") ?? new HtmlNodeCollection(rootNode))

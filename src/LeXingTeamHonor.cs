@@ -41,8 +41,8 @@ public class LeXingTeamHonor : MonoBehaviour
             GameObject saiShi = Instantiate(Item);
             saiShi.transform.parent = this.transform;
             saiShi.transform.localScale = new Vector3(1, 1, 1);
-            saiShi.transform.Find("liuyi").GetComponent<Text>().text = _TeamHonor[i].ToString().Split('|')[0];
-            saiShi.transform.Find("mingci").GetComponent<Text>().text = "第" + _TeamHonor[i].ToString().Split('|')[1] + "名";
+            saiShi.transform.Find("liuyi").GetComponent<Text>().text = _TeamHonor[i].ToString().Split('|')[(int)cols.name];
+            saiShi.transform.Find("mingci").GetComponent<Text>().text = "第" + _TeamHonor[i].ToString().Split('|')[(int)cols.ranking] + "名";
         }
         StopCoroutine(StartBingData());
     }

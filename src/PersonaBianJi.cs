@@ -35,10 +35,10 @@ public class PersonaBianJi : MonoBehaviour {
         ArrayList bianji = MysqlData.SelectTable;
         if (bianji.Count > 0)
         {
-            name.text = bianji[0].ToString().Split('|')[0];
-            height.text = bianji[0].ToString().Split('|')[1];
-            weight.text = bianji[0].ToString().Split('|')[2];
-            short_desc.text = bianji[0].ToString().Split('|')[4];
+            name.text = bianji[0].ToString().Split('|')[(int)cols.name];
+            height.text = bianji[0].ToString().Split('|')[(int)cols.height];
+            weight.text = bianji[0].ToString().Split('|')[(int)cols.weight];
+            short_desc.text = bianji[0].ToString().Split('|')[(int)cols.short_desc];
         }
         StopCoroutine(StartBingData());
     }

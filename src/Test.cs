@@ -26,9 +26,9 @@ public class Test : MonoBehaviour
             float value = 0;
             foreach (string item in steps)
             {
-                if (DateTime.Parse(item.Split('|')[2]).Date == day)
+                if (DateTime.Parse(item.Split('|')[(int)cols.created_date]).Date == day)
                 {
-                    value += float.Parse(item.Split('|')[cType == 1 ? 1 : 0]);
+                    value += float.Parse(item.Split('|')[cType == 1 ? (int)cols.daily_step_distance : (int)cols.daily_step_count]);
                 }
             }
             points[i] = new Vector3(day.Day, value, 0);

@@ -41,18 +41,18 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
                 DestroyObject(transform.GetChild(i).gameObject);
             }
         }
-        for (int i = 0; i < ChengYuan.Count && ChengYuan[i].ToString().Split('|')[0] != string.Empty; i++)//没有其他成员时只有团队一行
+        for (int i = 0; i < ChengYuan.Count && ChengYuan[i].ToString().Split('|')[(int)cols.id] != string.Empty; i++)//没有其他成员时只有团队一行
         {
             GameObject chengYuan = Instantiate(Item);
-            string Name = ChengYuan[i].ToString().Split('|')[1];
+            string Name = ChengYuan[i].ToString().Split('|')[(int)cols.name];
             chengYuan.transform.parent = this.transform;
             chengYuan.transform.localScale = new Vector3(1, 1, 1);
             chengYuan.transform.Find("LeXingTeam_ChengYuan_Name").GetComponent<Text>().text = Name;
-            chengYuan.transform.Find("LeXingTeam_ChengYuan_Name").name = "ChengYuan_" + ChengYuan[i].ToString().Split('|')[0];
+            chengYuan.transform.Find("LeXingTeam_ChengYuan_Name").name = "ChengYuan_" + ChengYuan[i].ToString().Split('|')[(int)cols.id];
         }
-        GroupName = ChengYuan[0].ToString().Split('|')[2];
+        GroupName = ChengYuan[0].ToString().Split('|')[(int)cols.name1];
         TeamName.text = GroupName;
-        string jpgstring = ChengYuan[0].ToString().Split('|')[3] == string.Empty ? "0.jpg" : ChengYuan[0].ToString().Split('|')[3];
+        string jpgstring = ChengYuan[0].ToString().Split('|')[(int)cols.photo] == string.Empty ? "0.jpg" : ChengYuan[0].ToString().Split('|')[(int)cols.photo];
         StartCoroutine("GetWebImage", GbValue.DownLoadingImage + jpgstring);
         StopCoroutine(StartBingData());
     }

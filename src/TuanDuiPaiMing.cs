@@ -62,11 +62,11 @@ public class TuanDuiPaiMing : MonoBehaviour {
         ArrayList PaiMing1 = MysqlData.SelectTable;
         if (PaiMing1.Count > 0)
         {
-            MapName = PaiMing1[0].ToString().Split('|')[2];
-            DateTime enddate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[1]);
+            MapName = PaiMing1[0].ToString().Split('|')[(int)matchCols.name];
+            DateTime enddate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[(int)matchCols.end_date]);
             string _enddate = enddate.Year.ToString() + "." + enddate.Month.ToString() + "." + enddate.Day.ToString();
 
-            DateTime startdate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
+            DateTime startdate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[(int)matchCols.start_date]);
             string _startdate = startdate.Year.ToString() + "." + startdate.Month.ToString() + "." + startdate.Day.ToString();
             LeXingTeam_HuoDong.transform.Find("LXT_HD_DateTime").GetComponent<Text>().text = _startdate + "-" + _enddate;
             TimeSpan end = enddate - Init.ServiceTime;
@@ -97,9 +97,9 @@ public class TuanDuiPaiMing : MonoBehaviour {
             ArrayList PaiMing1else = MysqlData.SelectTable;
             if (PaiMing1else.Count > 0)
             {
-                MapName = PaiMing1else[0].ToString().Split('|')[2];
-                DateTime startdate = DateTime.Parse(PaiMing1else[0].ToString().Split('|')[0]);
-                DateTime enddate = DateTime.Parse(PaiMing1else[0].ToString().Split('|')[1]);
+                MapName = PaiMing1else[0].ToString().Split('|')[(int)matchCols.name];
+                DateTime startdate = DateTime.Parse(PaiMing1else[0].ToString().Split('|')[(int)matchCols.start_date]);
+                DateTime enddate = DateTime.Parse(PaiMing1else[0].ToString().Split('|')[(int)matchCols.end_date]);
                 string _startdate = startdate.Year.ToString() + "." + startdate.Month.ToString() + "." + startdate.Day.ToString();
                 string _enddate = enddate.Year.ToString() + "." + enddate.Month.ToString() + "." + enddate.Day.ToString();
                 LeXingTeam_HuoDong.transform.Find("LXT_HD_DateTime").GetComponent<Text>().text = _startdate + "-" + _enddate;
@@ -129,7 +129,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                 if ((i + 1) % 2 == 0)
                 {
                     saiShi.transform.Find("PaiMing_2").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
-                    saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = Match[i].ToString().Split('|')[3];
+                    saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = Match[i].ToString().Split('|')[(int)rankingCols.group_name];
                 }
                 else
                 {
@@ -137,7 +137,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                     saiShi.transform.parent = transform;
                     saiShi.transform.localScale = new Vector3(1, 1, 1);
                     saiShi.transform.Find("PaiMing_1").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
-                    saiShi.transform.Find("PaiMing_1").Find("Num").Find("Text").GetComponent<Text>().text = Match[i].ToString().Split('|')[3];
+                    saiShi.transform.Find("PaiMing_1").Find("Num").Find("Text").GetComponent<Text>().text = Match[i].ToString().Split('|')[(int)rankingCols.group_name];
                     saiShi.transform.Find("PaiMing_2").Find("Num").GetComponent<Text>().text = string.Empty;
                     saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = string.Empty;
 
@@ -147,7 +147,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
 
 			MatchGroup.Clear();
             //query groups latest point
-			string sql3 = string.Format("select * from map_points where map_id=" + SqlValue(Match[0].ToString().Split('|')[0]) + " order by distance desc");
+			string sql3 = string.Format("select * from map_points where map_id=" + SqlValue(Match[0].ToString().Split('|')[(int)rankingCols.id]) + " order by distance desc");
 			string _cols4 = string.Format(
 										"{0}~{1}",
 										pointCols.point_name.ToString(),
@@ -157,14 +157,14 @@ public class TuanDuiPaiMing : MonoBehaviour {
 			ArrayList points = MysqlData.SelectTable;
 			for (int i = 0; i < Match.Count; i++)
             {
-				int distance = int.Parse(Match[i].ToString().Split('|')[1]);
+				int distance = int.Parse(Match[i].ToString().Split('|')[(int)rankingCols.group_step_distance]);
 				for (int j = 0; j < points.Count; j++)
 				{ 
-					int point = int.Parse(points[j].ToString().Split('|')[1]);
+					int point = int.Parse(points[j].ToString().Split('|')[(int)pointCols.distance]);
 					int point1 = 0;
 					if (j < points.Count - 1)
 					{
-						point1 = int.Parse(points[j + 1].ToString().Split('|')[1]);
+						point1 = int.Parse(points[j + 1].ToString().Split('|')[(int)pointCols.distance]);
 					}
 					else
 					{
@@ -175,7 +175,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
 						int _point = Math.Abs(distance - point);
 						int _point1 = Math.Abs(distance - point1);
 
-                        string sql11 = string.Format("SELECT AVG(daily_step_count) AS OrderAverage FROM customer_step WHERE id in (SELECT id FROM customer WHERE group_id=" + SqlValue(Match[i].ToString().Split('|')[2]) + ")");
+                        string sql11 = string.Format("SELECT AVG(daily_step_count) AS OrderAverage FROM customer_step WHERE id in (SELECT id FROM customer WHERE group_id=" + SqlValue(Match[i].ToString().Split('|')[(int)rankingCols.group_id]) + ")");
                         string _cols11 = string.Format(
                                                     "{0}",
                                                     "OrderAverage"
@@ -189,11 +189,11 @@ public class TuanDuiPaiMing : MonoBehaviour {
                         }
                         if (Math.Min(_point, _point1) == _point)
 						{
-							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
+							MatchGroup.Add(Match[i].ToString().Split('|')[(int)rankingCols.group_name] + "|" + points[j].ToString().Split('|')[(int)pointCols.point_name] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
 						}
 						else
 						{
-							MatchGroup.Add(Match[i].ToString().Split('|')[3] + "|" + points[j + 1].ToString().Split('|')[0] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
+							MatchGroup.Add(Match[i].ToString().Split('|')[(int)rankingCols.group_name] + "|" + points[j + 1].ToString().Split('|')[(int)pointCols.point_name] + "|" + ((decimal.Parse(meter) / 1000m)).ToString("#0.00"));
 						}
 						break;
 					}
@@ -248,7 +248,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                     if ((i + 1) % 2 == 0)
                     {
                         saiShi.transform.Find("PaiMing_2").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
-                        saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = Match1[i].ToString().Split('|')[3];
+                        saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = Match1[i].ToString().Split('|')[(int)rankingCols.group_name];
                     }
                     else
                     {
@@ -256,7 +256,7 @@ public class TuanDuiPaiMing : MonoBehaviour {
                         saiShi.transform.parent = transform;
                         saiShi.transform.localScale = new Vector3(1, 1, 1);
                         saiShi.transform.Find("PaiMing_1").Find("Num").GetComponent<Text>().text = (i + 1).ToString();
-                        saiShi.transform.Find("PaiMing_1").Find("Num").Find("Text").GetComponent<Text>().text = Match1[i].ToString().Split('|')[3];
+                        saiShi.transform.Find("PaiMing_1").Find("Num").Find("Text").GetComponent<Text>().text = Match1[i].ToString().Split('|')[(int)rankingCols.group_name];
                         saiShi.transform.Find("PaiMing_2").Find("Num").GetComponent<Text>().text = string.Empty;
                         saiShi.transform.Find("PaiMing_2").Find("Num").Find("Text").GetComponent<Text>().text = string.Empty;
 

@@ -58,7 +58,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
         {
             for (int i = 0; i < TuanDuiSaiShi.Count; i++)
             {
-                string name = TuanDuiSaiShi[i].ToString().Split('|')[0];
+                string name = TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.name];
                 if (name == string.Empty)
                 {
                     GameObject saiShi = Instantiate(Item);
@@ -72,16 +72,16 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour {
                     GameObject saiShi = Instantiate(Item);
                     saiShi.transform.parent = transform;
                     saiShi.transform.localScale = new Vector3(1, 1, 1);
-                    string match_status = TuanDuiSaiShi[i].ToString().Split('|')[3];
+                    string match_status = TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.match_status];
                     saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().text =match_status=="1"? name+"(当前)":name;
-                    saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().name = "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
+                    saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().name = "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.id];
                     
                     GameObject MapItem = Instantiate(Map);
                     MapItem.transform.parent = MapFather.transform;
                     MapItem.transform.localScale = new Vector3(1, 1, 1);
-                    MapItem.name = "Map_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
-                    MapItem.GetComponent<Image>().sprite = Resources.Load<Sprite>("Min_Map/Map_" + TuanDuiSaiShi[i].ToString().Split('|')[2]);
-                    MapItem.GetComponent<Image>().transform.Find("BDiTu").name= "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
+                    MapItem.name = "Map_" + TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.id];
+                    MapItem.GetComponent<Image>().sprite = Resources.Load<Sprite>("Min_Map/Map_" + TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.id]);
+                    MapItem.GetComponent<Image>().transform.Find("BDiTu").name= "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[(int)cols.id];
                 }
             }
         }
