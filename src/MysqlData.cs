@@ -36,12 +36,12 @@ public class MysqlData : MonoBehaviour
                     jd = jd[table];
                     for (int i = 0; i < jd.Count; i++)
                     {
-                        string aa = string.Empty;
+                        string row = string.Empty;
                         foreach (string item in itemsName.Split('~'))
                         {
-                            aa = aa + jd[i][item] + '|';
+                            row = row + jd[i][item] + '|';
                         }
-                        SelectTable.Add(aa);
+                        SelectTable.Add(row);
                     }
                     Debug.Log("查询 POST请求成功 ");
                 }
@@ -84,12 +84,12 @@ public class MysqlData : MonoBehaviour
                     jd = jd[table];
                     for (int i = 0; i < jd.Count; i++)
                     {
-                        string aa = string.Empty;
+                        string row = string.Empty;
                         foreach (string item in itemsName.Split('~'))
                         {
-                            aa = aa + jd[i][item] + '|';
+                            row = row + jd[i][item] + '|';
                         }
-                        SelectTable.Add(aa);
+                        SelectTable.Add(row);
                     }
                     Debug.Log(DebugLog + ":查询 POST请求成功 ");
                 }
@@ -355,14 +355,14 @@ public class MysqlData : MonoBehaviour
                 jd = jd["Table"];
                 for (int i = 0; i < jd.Count; i++)
                 {
-                    string aa = string.Empty;
+                    string row = string.Empty;
                     foreach (string item in cols.Split('~'))
                     {
 
-                        aa = aa + jd[i][item] + '|';
+                        row = row + jd[i][item] + '|';
                     }
 
-                    SelectTable.Add(aa);
+                    SelectTable.Add(row);
                 }
                 Debug.Log("Execute POST请求成功 ");
             }
@@ -396,14 +396,14 @@ public class MysqlData : MonoBehaviour
                 jd = jd["Table"];
                 for (int i = 0; i < jd.Count; i++)
                 {
-                    string aa = string.Empty;
+                    string row = string.Empty;
                     foreach (string item in cols.Split('~'))
                     {
 
-                        aa = aa + jd[i][item] + '|';
+                        row = row + jd[i][item] + '|';
                     }
 
-                    SelectTable.Add(aa);
+                    SelectTable.Add(row);
                 }
                 Debug.Log(DebugLog + "Execute POST请求成功 ");
             }

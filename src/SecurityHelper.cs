@@ -51,11 +51,11 @@ public class SecurityHelper
     {
         byte[] ValueByteArray = System.Text.Encoding.Default.GetBytes(InputValue);
         ValueByteArray = new MD5CryptoServiceProvider().ComputeHash(ValueByteArray);
-        string MD5ByteArray = string.Empty;
+        string MD5String = string.Empty;
         for (int i = 0; i < ValueByteArray.Length; i++)
         {
-            MD5ByteArray += ValueByteArray[i].ToString("x").PadLeft(2, '0');
+            MD5String += ValueByteArray[i].ToString("x").PadLeft(2, '0');
         }
-        return MD5ByteArray;
+        return MD5String;
     }
 }
