@@ -9,14 +9,14 @@ public class MysqlData : MonoBehaviour
 
     public static IEnumerator MySqlSelect(string Url, string table, string items, string itemsName, string col, string op, string values)
     {
-        string ipaddress = Url + "SelectWhere";
+        string address = Url + "SelectWhere";
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("items", items);
         form.AddField("col", col);
         form.AddField("op", op);
         form.AddField("values", values);
-        WWW www_data = new WWW(ipaddress, form);
+        WWW www_data = new WWW(address, form);
         yield return www_data;
         if (www_data.error != null)
         {
@@ -57,14 +57,14 @@ public class MysqlData : MonoBehaviour
 
     public static IEnumerator MySqlSelect(string Url, string table, string items, string itemsName, string col, string op, string values, string DebugLog)
     {
-        string ipaddress = Url + "SelectWhere";
+        string address = Url + "SelectWhere";
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("items", items);
         form.AddField("col", col);
         form.AddField("op", op);
         form.AddField("values", values);
-        WWW www_data = new WWW(ipaddress, form);
+        WWW www_data = new WWW(address, form);
         yield return www_data;
         if (www_data.error != null)
         {
@@ -107,11 +107,11 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlInsert(string Url, string table, string values)
     {
 
-        string ipaddress = Url + "InsertInto"; //定义地址  
+        string address = Url + "InsertInto"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("values", values);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -138,12 +138,12 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlInsert(string Url, string table, string col, string values)
     {
 
-        string ipaddress = Url + "ExInsertInto"; //定义地址  
+        string address = Url + "ExInsertInto"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("col", col);
         form.AddField("values", values);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -170,12 +170,12 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlInsert(string Url, string table, string col, string values, string DebugLog)
     {
 
-        string ipaddress = Url + "ExInsertInto"; //定义地址  
+        string address = Url + "ExInsertInto"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("col", col);
         form.AddField("values", values);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -202,14 +202,14 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlUpdate(string Url, string table, string col, string values, string selectkey, string selectvalue)
     {
 
-        string ipaddress = Url + "UpdateInto"; //定义地址  
+        string address = Url + "UpdateInto"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("cols", col);
         form.AddField("colsvalues", values);
         form.AddField("selectkey", selectkey);
         form.AddField("selectvalue", selectvalue);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -235,14 +235,14 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlUpdate(string Url, string table, string col, string values, string selectkey, string selectvalue, string DebugLog)
     {
 
-        string ipaddress = Url + "UpdateInto"; //定义地址  
+        string address = Url + "UpdateInto"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("cols", col);
         form.AddField("colsvalues", values);
         form.AddField("selectkey", selectkey);
         form.AddField("selectvalue", selectvalue);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -269,12 +269,12 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlDelete(string Url, string table, string col, string values)
     {
 
-        string ipaddress = Url + "Delete"; //定义地址  
+        string address = Url + "Delete"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("cols", col);
         form.AddField("colsvalues", values);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -301,12 +301,12 @@ public class MysqlData : MonoBehaviour
     public static IEnumerator MySqlDelete(string Url, string table, string col, string values, string DebugLog)
     {
 
-        string ipaddress = Url + "Delete"; //定义地址  
+        string address = Url + "Delete"; //定义地址  
         WWWForm form = new WWWForm();
         form.AddField("tableName", table);
         form.AddField("cols", col);
         form.AddField("colsvalues", values);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -333,10 +333,10 @@ public class MysqlData : MonoBehaviour
 
     public static IEnumerator MySqlExecuteQuery(string Url, string cols, string SqlExecute)
     {
-        string ipaddress = Url + "ExecuteQuery";
+        string address = Url + "ExecuteQuery";
         WWWForm form = new WWWForm();
         form.AddField("sqlString", SqlExecute);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
@@ -375,10 +375,10 @@ public class MysqlData : MonoBehaviour
     }
     public static IEnumerator MySqlExecuteQuery(string Url, string cols, string SqlExecute, string DebugLog)
     {
-        string ipaddress = Url + "ExecuteQuery";
+        string address = Url + "ExecuteQuery";
         WWWForm form = new WWWForm();
         form.AddField("sqlString", SqlExecute);
-        WWW www = new WWW(ipaddress, form);
+        WWW www = new WWW(address, form);
         yield return www;
         if (www.error != null)
         {
